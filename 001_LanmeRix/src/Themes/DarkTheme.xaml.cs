@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace LanmeRix.Themes
+{
+    public partial class DarkTheme : ResourceDictionary
+    {
+        public DarkTheme()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace LanmeRix.ViewModels.Contracts
+{
+    /// <summary>
+    /// Selection handler receiving the chosen item.
+    /// </summary>
+    public interface ISelectableItem
+    {
+        void OnItemSelected(object item);
+    }
+}

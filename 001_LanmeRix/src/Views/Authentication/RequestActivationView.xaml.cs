@@ -1,0 +1,22 @@
+using System;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace LanmeRix.Views.Authentication
+{
+	public partial class RequestActivationView : ContentPage
+	{
+		public RequestActivationView()
+		{
+			InitializeComponent();
+
+			// The view model is located after InitializeComponent, so bindings only resolve once
+			// it is assigned.
+			this.BindingContext = AppContainer.Container.Locate<ViewModels.Authentication.RequestActivationViewModel>();
+		}
+
+		public void OnLoginClicked(object sender, EventArgs e) =>
+			(this.BindingContext as ViewModels.Authentication.RequestActivationViewModel).LoginCommand.Execute(null);
+	}
+}

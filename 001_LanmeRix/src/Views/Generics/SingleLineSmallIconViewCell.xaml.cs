@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace LanmeRix.Views.Generics
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SingleLineSmallIconViewCell : ViewCell
+    {
+        public SingleLineSmallIconViewCell()
+        {
+            InitializeComponent();
+        }
+    }
+}

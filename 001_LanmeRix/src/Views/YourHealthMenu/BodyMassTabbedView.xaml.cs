@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace LanmeRix.Views.YourHealthMenu
+{
+    [XamlFilePath("Views/YourHealthMenu/BodyMassIndex/BodyMassTabbedView.xaml")]
+    public partial class BodyMassView : TabbedPage
+    {
+        public BodyMassView()
+        {
+            InitializeComponent();
+            // Children[1] is the calculator tab (second in XAML), so reordering the XAML tabs
+            // changes the opening tab.
+            CurrentPage = Children[1];
+        }
+    }
+}
