@@ -1,3 +1,4 @@
+using LanmeRix.Database.Helpers;
 using LanmeRix.ExtensionMethods;
 
 using Realms;
@@ -5,7 +6,7 @@ using Realms;
 namespace LanmeRix.Database.Tables
 {
     [Preserve(AllMembers = true)]
-    public class BodyMassIndex : RealmObject
+    public class BodyMassIndex : RealmObject, IDailyRecord
     {
         #region Main Data
         /// <summary>

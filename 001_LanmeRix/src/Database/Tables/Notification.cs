@@ -65,5 +65,25 @@ namespace LanmeRix.Database.Tables
         public int TypeNotification { get; set; }
 
         #endregion Propiedades
+
+        /// <summary>
+        /// Valores de Status: archivada por debajo de no leída y leída.
+        /// </summary>
+        public enum NotificationStatus : short
+        {
+            Archived = -1,
+            Unread = 0,
+            Read = 1
+        }
+    }
+
+    /// <summary>
+    /// Valores de Status como constantes, para compararlos con el short guardado.
+    /// </summary>
+    public static class NotificationState
+    {
+        public const short Archived = (short)Notification.NotificationStatus.Archived;
+        public const short Unread = (short)Notification.NotificationStatus.Unread;
+        public const short Read = (short)Notification.NotificationStatus.Read;
     }
 }

@@ -1,6 +1,4 @@
-using LanmeRix.Datasource;
 using LanmeRix.ExtensionMethods;
-using LanmeRix.Resources;
 using Realms;
 using Xamarin.Forms;
 

@@ -1,4 +1,4 @@
-using LanmeRix.Datasource;
+using LanmeRix.Database.Helpers;
 using LanmeRix.ExtensionMethods;
 using Realms;
 
@@ -7,7 +7,7 @@ namespace LanmeRix.Database.Tables
     /// <summary>
     /// Clase que representa presión arterial.
     /// </summary>
-    public class Pressure:RealmObject
+    public class Pressure:RealmObject, IDailyRecord
     {
         #region Propiedades
 
@@ -41,7 +41,7 @@ namespace LanmeRix.Database.Tables
             {
                 // This string is worked out on every read, so it changes as soon as DayOfYear or
                 // Year changes.
-                return DayOfYear.GetDateLongString(Year);
+                return DateExtensions.GetDateLongString(DayOfYear, Year);
             }
         }
 

@@ -1,3 +1,4 @@
+using LanmeRix.Database.Helpers;
 using LanmeRix.ExtensionMethods;
 
 namespace LanmeRix.Database.Tables
@@ -6,7 +7,7 @@ namespace LanmeRix.Database.Tables
     /// A Realm-persisted daily step total keyed by day of year and year; the derived values are not
     /// stored.
     /// </summary>
-    public class StepEntry : Realms.RealmObject
+    public class StepEntry : Realms.RealmObject, IDailyRecord
     {
         public const float AvgStepsPerMile = 2000f;
         public const int AvgCaloriesBurntPerMile = 100;

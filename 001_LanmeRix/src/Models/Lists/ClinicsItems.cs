@@ -4,8 +4,10 @@ using System.Collections.Generic;
 
 namespace LanmeRix.Models.Lists
 {
-    public sealed class ClinicsItems
+    public sealed class ClinicsItems : IListItems<Clinic>
     {
+        public IList<Clinic> GetItems(string version) => GetItems();
+
         public static IList<Clinic> GetItems()
         {
             var items = new List<Clinic>

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 
 using LanmeRix.Views.MainMenu;
-using LanmeRix.Views.AffiliateData;
 using LanmeRix.Views.Authentication;
 using LanmeRix.Views.AffiliateServices.Appointments.RequestAppointment;
 

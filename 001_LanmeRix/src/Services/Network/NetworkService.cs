@@ -24,7 +24,7 @@ namespace LanmeRix.Services.Network
 
         private static readonly HttpClient _client = new HttpClient
         {
-            BaseAddress = new Uri(ServerUrl)
+            BaseAddress = new Uri(Environment.GetEnvironmentVariable("LANMERIX_SERVER_URL") ?? ServerUrl)
         };
 
         public async Task<IList<T>> GetListItems<T>(string requestUri, object parameters)

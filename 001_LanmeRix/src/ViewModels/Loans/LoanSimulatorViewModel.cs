@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using LanmeRix.Enums;
-using LanmeRix.Models.Buildables.Loans;
 using LanmeRix.Models.NetworkRequests;
 using LanmeRix.Models.NetworkResponses;
 using LanmeRix.Services.Loading;

@@ -26,6 +26,7 @@ namespace LanmeRix.ViewModels.MainMenu
         private string _PasswordNuevo;
         private string _ConfPasswordNuevo;
         private string _ErrorText;
+        private bool _areViewsEnabled = true;
 
         public ICommand ChangePasswordCommand { get; }
 
@@ -60,6 +61,12 @@ namespace LanmeRix.ViewModels.MainMenu
             {
                 SetValue(ref _ErrorText, value);
             }
+        }
+
+        public bool AreViewsEnabled
+        {
+            get => _areViewsEnabled;
+            set => SetValue(ref _areViewsEnabled, value);
         }
 
         public ChangePasswordViewModel(ILoginService loginService, ISessionService sessionService, ILoadingService loadingService, IConnectivityService connectivityService, INavigationService pageService)
@@ -109,11 +116,13 @@ namespace LanmeRix.ViewModels.MainMenu
 
             // Clears any earlier error before the request.
             ErrorText = "";
+            AreViewsEnabled = false;
             _loadingService.Show("Aplicando Cambios...");
             // Hide runs only if ChangePassword returns; an exception would leave the dialog
             // showing.
             var response = await _loginService.ChangePassword(GetParameters());
             _loadingService.Hide();
+            AreViewsEnabled = true;
 
             // On failure the server's message is shown and the user stays on the form.
             if (response.Error)

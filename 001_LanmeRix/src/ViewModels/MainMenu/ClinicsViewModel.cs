@@ -1,4 +1,3 @@
-using LanmeRix.Config;
 using LanmeRix.Models.NetworkRequests;
 using LanmeRix.Models.NetworkResponses;
 using LanmeRix.Services.Loading;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using LanmeRix.Config;
 using LanmeRix.Services.Loading;
 using LanmeRix.Services.Session;
 using LanmeRix.Services.Connectivity;

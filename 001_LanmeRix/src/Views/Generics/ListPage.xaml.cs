@@ -42,4 +42,15 @@ namespace LanmeRix.Views.Generics
         }
 
     }
+
+    /// <summary>
+    /// A list page of T items, each shown with a TCell row.
+    /// </summary>
+    public abstract class ListPage<T, TCell> : ListPage where TCell : ViewCell
+    {
+        protected ListPage()
+        {
+            SetItemTemplate(typeof(TCell));
+        }
+    }
 }

@@ -16,6 +16,7 @@ namespace LanmeRix.Views.MainMenu
             InitializeComponent();
 
             _viewModel = AppContainer.Container.Locate<MainMenuDetailViewModel>();
+            BindingContext = _viewModel;
 
             IDisplay display = DependencyService.Get<IDisplay>();
 

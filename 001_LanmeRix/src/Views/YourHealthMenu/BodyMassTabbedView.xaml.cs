@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LanmeRix.Views.YourHealthMenu
 {
-    [XamlFilePath("Views/YourHealthMenu/BodyMassIndex/BodyMassTabbedView.xaml")]
     public partial class BodyMassView : TabbedPage
     {
         public BodyMassView()

@@ -1,4 +1,3 @@
-using LanmeRix.Models.YourHealth;
 using Xamarin.Forms;
 
 namespace LanmeRix.Views.YourHealthMenu

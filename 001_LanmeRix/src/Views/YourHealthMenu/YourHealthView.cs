@@ -1,6 +1,4 @@
-using LanmeRix.Helpers;
 using LanmeRix.Models.Lists;
-using LanmeRix.Models.YourHealth;
 using LanmeRix.ViewModels;
 using LanmeRix.ViewModels.YourHealthMenu;
 using LanmeRix.Views.Generics;

@@ -1,6 +1,5 @@
 using LanmeRix.Services;
 using LanmeRix.Services.Display;
-using LanmeRix.Services.Files;
 using LanmeRix.ViewModels.YourPrescription;
 using System;
 using Xamarin.Forms;

@@ -1,10 +1,8 @@
 using Grace.DependencyInjection;
-using LanmeRix.DependencyIngestion;
 using LanmeRix.Models.NetworkResponses;
 using LanmeRix.ViewModels;
 using LanmeRix.ViewModels.YourPrescription;
 using LanmeRix.Views.Generics;
-using LanmeRix.Views.YourBiometrics;
 using Xamarin.Forms;
 
 namespace LanmeRix.Views.YourPrescription

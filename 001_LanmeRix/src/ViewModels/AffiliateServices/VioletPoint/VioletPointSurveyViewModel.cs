@@ -136,7 +136,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.VioletPoint
         /// <value>
         ///   <c>true</c> if [are view enabled]; otherwise, <c>false</c>.
         /// </value>
-        public bool AreViewEnabled
+        public bool AreViewsEnabled
         {
             get => _AreViewsEnabled;
             set
@@ -414,7 +414,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.VioletPoint
             _affiliateSessionService = affiliateSessionnService;
             _violetPointService = violetPointService;
             Title = "Encuesta";
-            AreViewEnabled = true;
+            AreViewsEnabled = true;
             // Sixteen slots, one per survey question; the submitted answers are read from Answer1
             // through Answer16, not from this array.
             Answers = new short[16];
@@ -429,7 +429,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.VioletPoint
         {
             // This writes the field and skips SetValue, so bound views get no change notification
             // while the survey is being saved.
-            _AreViewsEnabled = false;
+            AreViewsEnabled = false;
             // A survey counts as complete only when every answer is positive; zero, the default,
             // means unanswered.
             if(ValidateSurvey())
@@ -476,7 +476,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.VioletPoint
             }
             // Also reached after a declined confirmation or a send error, so the views are
             // re-enabled on every path that does not throw.
-            _AreViewsEnabled = true;
+            AreViewsEnabled = true;
         }
 
         /// <summary>

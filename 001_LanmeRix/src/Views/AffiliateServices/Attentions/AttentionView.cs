@@ -1,4 +1,3 @@
-using LanmeRix.Customs.ViewCells;
 using LanmeRix.Models.NetworkResponses;
 using LanmeRix.ViewModels;
 using LanmeRix.ViewModels.AffiliateServices.Attentions;

@@ -101,7 +101,7 @@ namespace LanmeRix.Views.AffiliateServices.VioletPoint
             };
             // The setters find their target by this registered name, so it must stay equal to the
             // TargetName in both states; StyleId alone would not be enough.
-            nameScope.RegisterName("Check", checkCircle);
+            ((INameScope)nameScope).RegisterName("Check", checkCircle);
             indicatorGrid.Children.Add(checkCircle);
 
             layoutGrid.Children.Add(indicatorGrid);

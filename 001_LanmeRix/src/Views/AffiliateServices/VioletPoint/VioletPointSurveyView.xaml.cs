@@ -15,6 +15,8 @@ namespace LanmeRix.Views.AffiliateServices.VioletPoint
             BindingContext = AppContainer.Container.Locate<VioletPointSurveyViewModel>();
 
             InitializeComponent();
+            // The RadioButton style in the XAML takes its template from CreateContent().
+            Resources["RadioButtonTemplate"] = new ControlTemplate(CreateContent);
         }
 
         private async void Answer_CheckedChanged(object sender, CheckedChangedEventArgs e)

@@ -8,17 +8,9 @@ using Xamarin.Forms.Xaml;
 
 namespace LanmeRix.Views.Laboratory.AllAppointments
 {
-    [XamlFilePath("Views/AffiliateServices/Laboratory/AllAppointments/AllLaboratoryAppointmentsView.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AllLaboratoryAppointmentsView : PlatformSpecific.CustomTabbedPage
     {
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ListView Next;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ListView Previous;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ListView Cancelled;
-
         public AllLaboratoryAppointmentsView(Affiliate affiliate)
         {
             InitializeComponent();
@@ -40,14 +32,6 @@ namespace LanmeRix.Views.Laboratory.AllAppointments
         protected virtual void OnItemTapped(object sender, ItemTappedEventArgs e)
         {
             (sender as ListView).SelectedItem = null;
-        }
-
-        void __InitComponentRuntime()
-        {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(AllLaboratoryAppointmentsView));
-            Next = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ListView>((global::Xamarin.Forms.Element)this, "Next");
-            Previous = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ListView>((global::Xamarin.Forms.Element)this, "Previous");
-            Cancelled = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ListView>((global::Xamarin.Forms.Element)this, "Cancelled");
         }
     }
 }

@@ -9,6 +9,15 @@ namespace LanmeRix.Views.MainMenu.Notifications
 	public partial class NotificationsView : ContentPage
 	{
 		/// <summary>
+		/// The inbox view model is located from the container; items load on appearing.
+		/// </summary>
+		public NotificationsView()
+		{
+			InitializeComponent();
+			BindingContext = AppContainer.Container.Locate<ViewModels.MainMenu.Notifications.NotificationViewModel>();
+		}
+
+		/// <summary>
 		/// Items reload every time the page becomes visible. The returned task is not awaited, so
 		/// the page shows before loading finishes.
 		/// </summary>

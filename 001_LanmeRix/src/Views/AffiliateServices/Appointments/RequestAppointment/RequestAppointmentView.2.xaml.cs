@@ -12,6 +12,14 @@ namespace LanmeRix.Views.AffiliateServices.Appointments.RequestAppointment
     /// </summary>
     public partial class RequestAppointmentView : ContentPage
     {
+        private ScrollView scroll;
+        private Label ImportantNoteLabel;
+        private Button BtnShowHide;
+        private Picker pServicios;
+        private Picker pFechas;
+        private Picker pMedicos;
+        private CollectionView pHorarios;
+
         /// <summary>
         /// Builds the page in code; bindings resolve against BindingContext, and the schedules grid
         /// hides while IsLoading is true.
@@ -20,7 +28,7 @@ namespace LanmeRix.Views.AffiliateServices.Appointments.RequestAppointment
         {
             var invertBooleanConverter = new InvertBooleanConverter();
 
-            SetBinding(Page.TitleProperty, "Title");
+            this.SetBinding(Page.TitleProperty, "Title");
             SetDynamicResource(VisualElement.BackgroundColorProperty, "PageBackGroundColor");
 
             // Implicit style for custom grids: highlight when selected.
@@ -347,6 +355,50 @@ namespace LanmeRix.Views.AffiliateServices.Appointments.RequestAppointment
 
             scroll.Content = mainLayout;
             Content = scroll;
+        }
+
+        /// <summary>
+        /// Builds one schedule cell: a CustomGrid holding the outer Frame fHorario, its inner
+        /// Frame and the CustomLabel myLabel bound to the schedule's Title.
+        /// </summary>
+        private class HorariosTemplateLoader
+        {
+            public object[] parentValues;
+            public RequestAppointmentView root;
+
+            public object LoadDataTemplate()
+            {
+                var myLabel = new CustomLabel { Margin = new Thickness(5) };
+                myLabel.SetBinding(Label.TextProperty, "Title");
+
+                var innerFrame = new Frame
+                {
+                    CornerRadius = 15,
+                    Margin = new Thickness(2),
+                    Padding = new Thickness(0),
+                    HasShadow = false,
+                    BorderColor = Color.Silver,
+                    Content = myLabel
+                };
+                innerFrame.SetDynamicResource(VisualElement.BackgroundColorProperty, "PageBackGroundColor");
+
+                var fHorario = new Frame
+                {
+                    CornerRadius = 15,
+                    Padding = new Thickness(0),
+                    Margin = new Thickness(10),
+                    HasShadow = false,
+                    BackgroundColor = Color.Silver,
+                    BorderColor = Color.Silver,
+                    Content = innerFrame
+                };
+
+                var grid = new CustomGrid();
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                grid.Children.Add(fHorario, 0, 0);
+                return grid;
+            }
         }
     }
 }
