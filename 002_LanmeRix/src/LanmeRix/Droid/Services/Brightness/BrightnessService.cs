@@ -3,6 +3,8 @@ using LanmeRix.Services.Message;
 using Plugin.CurrentActivity;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(LanmeRix.Droid.Services.Brightness.BrightnessService))]
+
 namespace LanmeRix.Droid.Services.Brightness
 {
     public class BrightnessService : IBrightnessService

@@ -3,6 +3,8 @@ using Android.Util;
 using LanmeRix.Services.Display;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(LanmeRix.Droid.Services.Display.DisplayService))]
+
 namespace LanmeRix.Droid.Services.Display
 {
     public class DisplayService: IDisplay

@@ -13,7 +13,7 @@ namespace LanmeRix.Droid.Services.Message
             // thread.
             Device.BeginInvokeOnMainThread(() =>
             {
-                Toast.MakeText(Application.Context, message, ToastLength.Long).Show();
+                Toast.MakeText(Android.App.Application.Context, message, ToastLength.Long).Show();
             });
         }
 
@@ -21,7 +21,7 @@ namespace LanmeRix.Droid.Services.Message
         {
             Device.BeginInvokeOnMainThread(() =>
             {
-                Toast.MakeText(Application.Context, message, ToastLength.Short).Show();
+                Toast.MakeText(Android.App.Application.Context, message, ToastLength.Short).Show();
             });
         }
     }
