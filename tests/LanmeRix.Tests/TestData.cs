@@ -44,6 +44,7 @@ namespace LanmeRix.Tests
 
             _server.Stop();
             _server = ApiServer.Start(_hostAndPort);
+            Ui.ClearPrinted();
             new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
             new Instrumentation().CallActivityOnCreate(new MainActivity(), null);
             return Forms.CurrentPage;
