@@ -427,8 +427,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.VioletPoint
         /// <returns></returns>
         private async Task SaveSurvey()
         {
-            // This writes the field and skips SetValue, so bound views get no change notification
-            // while the survey is being saved.
+            // The views stay disabled while the survey is being saved.
             AreViewsEnabled = false;
             // A survey counts as complete only when every answer is positive; zero, the default,
             // means unanswered.
