@@ -105,12 +105,12 @@ namespace LanmeRix.ViewModels.MainMenu
         }
 
         /// <summary>
-        /// The badge is attached to the first toolbar item of the resolved MainMenuDetail page. If
-        /// the page has no toolbar items, the counter is not updated at all.
+        /// The badge is attached to the first toolbar item of the home page on screen. If the page
+        /// has no toolbar items, the counter is not updated at all.
         /// </summary>
         private async Task SetBadge()
         {
-            var view = AppContainer.Container.Locate<MainMenuDetail>();
+            var view = ((Application.Current.MainPage as MasterDetailPage)?.Detail as NavigationPage)?.RootPage;
             if (view.ToolbarItems.Count > 0)
             {
                 // Waits half a second before the badge is drawn on the toolbar item.

@@ -12,7 +12,6 @@ using LanmeRix.Database.Helpers;
 using LanmeRix.Services.Badge;
 using LanmeRix.Services.Message;
 using LanmeRix.Services.Session;
-using LanmeRix.Views.MainMenu;
 using Xamarin.Forms;
 using Exception = System.Exception;
 using Color = Xamarin.Forms.Color;
@@ -76,9 +75,9 @@ namespace LanmeRix.Droid.Services.Firebase
             var badgeCounter = DependencyService.Get<IBadgeService>().GetBadgeCounter();
             DependencyService.Get<IBadgeService>().SetBadgeCounter(badgeCounter + 1);
 
-            // The badge is drawn on the first toolbar item only when the menu page exists and has
+            // The badge is drawn on the first toolbar item only when the home page is shown and has
             // items.
-            var page = AppContainer.Container.Locate<MainMenuDetail>();
+            var page = ((Xamarin.Forms.Application.Current?.MainPage as MasterDetailPage)?.Detail as NavigationPage)?.RootPage;
             if (page != null && page.ToolbarItems.Count > 0)
             {
                 DependencyService.Get<IBadgeService>().SetBadge(page, page.ToolbarItems.First(), Color.Red,
