@@ -29,6 +29,7 @@ namespace LanmeRix.Tests
             Assert.Equal(2, table.CountItems());
 
             var affiliates = new TableHelper<OfflineAffiliate>();
+            affiliates.DeleteAllItems();
             affiliates.SaveItem(new OfflineAffiliate { NumAfiliacion = 100002, NombrePaciente = "Luis" });
             Assert.Equal("Luis", affiliates.GetItem(100002).NombrePaciente);
             Assert.Null(affiliates.GetItem(999));
