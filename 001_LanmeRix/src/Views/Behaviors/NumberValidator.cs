@@ -4,7 +4,8 @@ using Xamarin.Forms;
 namespace LanmeRix.Views.Behaviors
 {
     /// <summary>
-    /// Lets an Entry take only digits, up to MaxLength of them.
+    /// Lets an Entry take up to MaxLength characters; whether they make a number is left to the
+    /// view model's own check.
     /// </summary>
     public class NumberValidator : Behavior<Entry>
     {
@@ -24,10 +25,10 @@ namespace LanmeRix.Views.Behaviors
 
         private void OnTextChanged(object sender, TextChangedEventArgs e)
         {
-            var digits = new string((e.NewTextValue ?? string.Empty).Where(char.IsDigit).Take(MaxLength).ToArray());
-            if (digits != (e.NewTextValue ?? string.Empty))
+            var kept = new string((e.NewTextValue ?? string.Empty).Take(MaxLength).ToArray());
+            if (kept != (e.NewTextValue ?? string.Empty))
             {
-                ((Entry)sender).Text = digits;
+                ((Entry)sender).Text = kept;
             }
         }
     }
