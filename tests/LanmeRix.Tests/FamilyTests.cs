@@ -1,0 +1,29 @@
+using System.Linq;
+using System.Threading.Tasks;
+using LanmeRix.Database.Helpers;
+using LanmeRix.Database.Tables;
+using LanmeRix.Views.Appointments;
+using LanmeRix.Views.MainMenu;
+using Xunit;
+
+namespace LanmeRix.Tests
+{
+    public class FamilyTests
+    {
+        [Fact]
+        public async Task FamilyPickListsTheFamilyFromTheServerAndSendsAMemberToConfirmToTheContactFirst()
+        {
+            await HomeTiles.LogIn();
+            HomeTiles.Tap("YourAppointments");
+
+            var family = await HomeTiles.Family();
+            Assert.Equal(new[] { "María López García", "Sofía Pérez López" }, family.Items.Select(a => a.Title).OrderBy(n => n));
+            Assert.All(new TableHelper<OfflineAffiliate>().GetItems(), a => Assert.Equal("Clínica Hospital Mexicali", a.UnidadMedica));
+
+            await HomeTiles.Pick(100002);
+            await Ui.WaitFor(() => Ui.Screen is ContactView);
+            var stack = Ui.Screen.Navigation.NavigationStack;
+            Assert.IsType<AllAppointmentsView>(stack[stack.Count - 2]);
+        }
+    }
+}
