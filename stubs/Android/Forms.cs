@@ -3,6 +3,7 @@
 // Init does the platform's part for Forms without drawing (PlatformServices.cs, PagePlatform.cs)
 // and answers alerts and action sheets, printing "[alert] ..." and "[actionsheet] ...".
 using System;
+using System.Globalization;
 using System.Linq;
 using Android;
 using Android.App;
@@ -40,6 +41,10 @@ namespace Xamarin.Forms
         /// <summary>Starts Forms: platform services, device, styles, popups.</summary>
         public static void Init(Context activity, Bundle bundle)
         {
+            // The app's code runs on the main thread, in the culture the activity gave it; here
+            // awaited work resumes on other threads, so they take that culture too.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture;
+            CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentUICulture;
             Device.PlatformServices = new PlatformServices();
             Device.Info = new PhoneDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
