@@ -88,9 +88,9 @@ namespace LanmeRix.ViewModels.YourPrescription
                     }
                 }
 
-                // After the filtering _items is either null or non-empty, so this always evaluates
-                // false.
-                IsEmpty = _items?.Count == 0;
+                // After the filtering _items is either null or non-empty, so null means nothing
+                // to show and the error text is shown instead.
+                IsEmpty = _items == null;
             }
         }
 
