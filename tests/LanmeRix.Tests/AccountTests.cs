@@ -32,10 +32,7 @@ namespace LanmeRix.Tests
             await Ui.WaitFor(() => Ui.Screen is LoginView);
             Assert.Contains("[alert] Activar cuenta: Te enviamos un correo a carlos.hernandez@correo.example", Ui.Printed);
 
-            var login = Ui.ViewModel<LoginViewModel>();
-            login.AffiliateNumber = "300001";
-            login.Password = "cualquiera";
-            Ui.Tap("Iniciar sesión");
+            var login = Ui.SubmitLogin("300001", "cualquiera");
             await Ui.WaitFor(() => login.AreViewsEnabled && !string.IsNullOrEmpty(login.ErrorText));
             Assert.StartsWith("Tu cuenta aún no ha sido activada.", login.ErrorText);
         }
@@ -142,8 +139,7 @@ namespace LanmeRix.Tests
             await Ui.WaitFor(() => recover.AreViewsEnabled && !string.IsNullOrEmpty(recover.ErrorText));
             Assert.Equal(("El número de serie no corresponde a la credencial del afiliado.", typeof(RecoverPasswordView)), (recover.ErrorText, Ui.Screen.GetType()));
 
-            var loginLink = Ui.Find<Label>(l => l.AutomationId == "LoginLink");
-            ((TapGestureRecognizer)loginLink.GestureRecognizers[0]).SendTapped(loginLink);
+            Ui.TapView(Ui.Find<Label>(l => l.AutomationId == "LoginLink"));
             Ui.Tap("Solicitar correo de activación");
             var request = Ui.ViewModel<RequestActivationViewModel>();
             Ui.Tap("Enviar");

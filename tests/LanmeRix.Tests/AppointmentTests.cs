@@ -19,8 +19,8 @@ namespace LanmeRix.Tests
         /// <summary>Opens C1 for a member and waits for the three tabs.</summary>
         private static async Task<AllAppointmentsView> OpenAppointments(long member)
         {
-            HomeTiles.Tap("YourAppointments");
-            await HomeTiles.Pick(member);
+            Ui.TapTile("YourAppointments");
+            await Ui.Pick(member);
             await Ui.WaitFor(() => Ui.Screen.Parent is AllAppointmentsView);
             var page = (AllAppointmentsView)Ui.Screen.Parent;
             await Ui.WaitFor(() => page.FindByName<ListView>("Cancelled").ItemsSource != null);
@@ -30,7 +30,7 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task MyAppointmentsFillsTheTabsSetsAReminderAndCancels()
         {
-            await HomeTiles.LogIn();
+            await Ui.LogIn();
             var page = await OpenAppointments(100001);
             var vm = (AllAppointmentsViewModel)page.BindingContext;
             Assert.Equal((2, 2, 1), (vm.Next.Count, vm.Previous.Count, vm.Cancelled.Count));
@@ -38,11 +38,11 @@ namespace LanmeRix.Tests
 
             var next = page.FindByName<ListView>("Next");
             var first = vm.Next[0];
-            HomeTiles.TapCard(next, 0, "Crear Recordatorio");
+            Ui.TapCard(next, 0, "Crear Recordatorio");
             Assert.Contains("[intent] android.intent.action.INSERT content://com.android.calendar/events title=Recordatorio de cita médica para María López García, "
                 + $"description=María López García tienes una cita a las {new DateTime(first.FechaCita.Value):HH:mm} en Clínica Hospital Mexicali con {first.NombreMedico}", Ui.Printed);
 
-            HomeTiles.TapCard(next, 0, "Cancelar Cita");
+            Ui.TapCard(next, 0, "Cancelar Cita");
             await Ui.WaitFor(() => vm.Cancelled?.Count == 2);
             Assert.Contains("[alert] Cancelar cita: ¿Seguro que quieres cancelar esta cita? [Si/No] -> Si", Ui.Printed);
             Assert.Contains(("[alert] Mensaje: La cita ha sido cancelada." + AllAppointmentsViewModel.CancellationNote).Replace('\n', ' ') + " [OK]", Ui.Printed);
@@ -53,19 +53,19 @@ namespace LanmeRix.Tests
         /// <summary>Picks an item of a picker as a finger does and waits for the lists it fills.</summary>
         private static async Task Choose(int picker, int index)
         {
-            Ui.Screen.Descendants().OfType<Picker>().ElementAt(picker).SelectedIndex = index;
-            await HomeTiles.Settle();
+            Ui.All<Picker>()[picker].SelectedIndex = index;
+            await Ui.Settle();
         }
 
         [Fact]
         public async Task RequestAppointmentBooksTheChosenSlotWhichIsNoLongerOffered()
         {
-            await HomeTiles.LogIn();
+            await Ui.LogIn();
             await OpenAppointments(100001);
             Ui.Tap("Solicitar Cita");
             await Ui.WaitFor(() => Ui.Screen is RequestAppointmentView);
             var request = Ui.ViewModel<RequestAppointmentViewModel>();
-            await HomeTiles.Settle();
+            await Ui.Settle();
             Assert.Equal(new[] { "Medicina Familiar", "Ginecología" }, request.Servicios.Select(s => s.Servicio));
 
             // Gynaecology is seen Mondays, Wednesdays and Fridays only: no doctor on a Tuesday or Thursday.
@@ -80,12 +80,12 @@ namespace LanmeRix.Tests
             await Choose(2, request.Medicos.FindIndex(d => d.NOMBRE == "Jorge"));
             var slot = request.Horarios[2];
             Ui.Find<CollectionView>(c => true).SelectedItem = slot;
-            await HomeTiles.Settle();
+            await Ui.Settle();
             Ui.Tap("Agendar Cita");
             await Ui.WaitFor(() => Ui.Screen is NewAppointmentView);
             Ui.Tap("Confirmar y Agendar");
 
-            await Ui.WaitFor(() => Ui.Screen.Parent is AllAppointmentsView && HomeTiles.Printed().Contains("[alert] Cita creada: Su cita ha sido creada con éxito."));
+            await Ui.WaitFor(() => Ui.Screen.Parent is AllAppointmentsView && Ui.Printed.Contains("[alert] Cita creada: Su cita ha sido creada con éxito."));
             var appointments = Ui.ViewModel<AllAppointmentsViewModel>();
             await Ui.WaitFor(() => appointments.Next?.Any(a => a.FechaCita == slot.Ticks) == true);
             Assert.Equal("Jorge Salas Mena", appointments.Next.Single(a => a.FechaCita == slot.Ticks).NombreMedico);
@@ -93,7 +93,7 @@ namespace LanmeRix.Tests
             Ui.Tap("Solicitar Cita");
             await Ui.WaitFor(() => Ui.Screen is RequestAppointmentView);
             request = Ui.ViewModel<RequestAppointmentViewModel>();
-            await HomeTiles.Settle();
+            await Ui.Settle();
             await Choose(1, request.Fechas.Count - 1);
             await Choose(2, request.Medicos.FindIndex(d => d.NOMBRE == "Jorge"));
             Assert.Equal(new DateTime(slot.Ticks).Date, new DateTime(request.Horarios[0].Ticks).Date);
@@ -103,9 +103,9 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task LaboratoryAppointmentsOpenFromTheirTileWithTheTabsAndAReminder()
         {
-            await HomeTiles.LogIn();
-            HomeTiles.Tap("ClinicResults");
-            await HomeTiles.Pick(100001);
+            await Ui.LogIn();
+            Ui.TapTile("ClinicResults");
+            await Ui.Pick(100001);
             await Ui.WaitFor(() => Ui.Screen.Parent is AllLaboratoryAppointmentsView);
             var page = (AllLaboratoryAppointmentsView)Ui.Screen.Parent;
             var vm = (AllLaboratoryAppointmentsViewModel)page.BindingContext;
@@ -113,7 +113,7 @@ namespace LanmeRix.Tests
 
             Assert.Equal("Química sanguínea", vm.Next.Single().Agenda);
             Assert.True(vm.IsPreviousEmpty);
-            HomeTiles.TapCard(page.FindByName<ListView>("Next"), 0, "Crear Recordatorio");
+            Ui.TapCard(page.FindByName<ListView>("Next"), 0, "Crear Recordatorio");
             Assert.Contains("[intent] android.intent.action.INSERT content://com.android.calendar/events title=Recordatorio de cita médica para María López García, "
                 + "description=María López García Tienes toma de muestras para laboratorio. Hora de inicio de toma de muestras: 07:30 en la unidad médica: Clínica Hospital Mexicali.", Ui.Printed);
         }
@@ -121,25 +121,25 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task CancellingAsksFirstAndTwoCancellationsInAWeekStopBooking()
         {
-            await HomeTiles.LogIn();
+            await Ui.LogIn();
             var page = await OpenAppointments(100001);
             var vm = (AllAppointmentsViewModel)page.BindingContext;
             var next = page.FindByName<ListView>("Next");
 
             Forms.NextAlertAnswer = false;
-            HomeTiles.TapCard(next, 0, "Cancelar Cita");
-            await HomeTiles.Settle();
+            Ui.TapCard(next, 0, "Cancelar Cita");
+            await Ui.Settle();
             Assert.DoesNotContain("CancelarCita", Ui.Printed);
 
-            HomeTiles.TapCard(next, 0, "Cancelar Cita");
+            Ui.TapCard(next, 0, "Cancelar Cita");
             await Ui.WaitFor(() => vm.Cancelled?.Count == 2);
-            HomeTiles.TapCard(next, 0, "Cancelar Cita");
+            Ui.TapCard(next, 0, "Cancelar Cita");
             await Ui.WaitFor(() => vm.Cancelled?.Count == 3);
             Assert.True(vm.IsNextEmpty);
             Assert.Equal("No se encontraron citas próximas.", vm.NextMessage);
 
             Ui.Tap("Solicitar Cita");
-            await HomeTiles.Settle();
+            await Ui.Settle();
             Assert.Contains("[toast] Cancelaste 2 o más citas esta semana, no puedes agendar citas por este medio hasta la próxima semana.", Ui.Printed);
             Assert.IsType<AllAppointmentsView>(Ui.Screen.Parent);
         }
@@ -147,9 +147,9 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task AMemberWithoutAppointmentsGetsTheNoneFoundTexts()
         {
-            await HomeTiles.LogIn("200001", "Jose2024");
-            HomeTiles.Tap("YourAppointments");
-            await HomeTiles.Pick(200002);
+            await Ui.LogIn("200001", "Jose2024");
+            Ui.TapTile("YourAppointments");
+            await Ui.Pick(200002);
             await Ui.WaitFor(() => Ui.Screen is ContactView);
             await Ui.Screen.Navigation.PopAsync();
             await Ui.WaitFor(() => Ui.Screen.Parent is AllAppointmentsView);

@@ -5,7 +5,6 @@ using LanmeRix.ViewModels.MainMenu;
 using LanmeRix.Views.MainMenu;
 using Xamarin.Forms;
 using Xunit;
-using static LanmeRix.Tests.HomeSteps;
 
 namespace LanmeRix.Tests
 {
@@ -14,12 +13,13 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task ClinicsListTheOwnUnitFirstAndItsCardCallsAndShowsItOnTheMap()
         {
-            await LogInAndTapTile("200001", "Jose2024", "Clinics");
+            await Ui.LogIn("200001", "Jose2024");
+            Ui.TapTile("Clinics");
             await Ui.WaitFor(() => Ui.Screen is ClinicsView);
             // The server lists 101 before 201; José belongs to 201.
-            Assert.Equal(new[] { 201, 101 }, (await Rows<LClinic>()).Select(c => c.IdUnidad));
+            Assert.Equal(new[] { 201, 101 }, (await Ui.Rows<LClinic>()).Select(c => c.IdUnidad));
 
-            await TapRow<LClinic>(c => c.IdUnidad == 201);
+            await Ui.TapRow<LClinic>(c => c.IdUnidad == 201);
             await Ui.WaitFor(() => Ui.Screen is ClinicDetailView);
             var card = Ui.ViewModel<ClinicDetailViewModel>();
             Assert.Equal(("Clínica Tijuana", "Dr. Mario Quiroz Peña", "Boulevard Agua Caliente 4500, Tijuana, B.C.", "Lunes a viernes de 15:00 a 18:00"),

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using LanmeRix.ExtensionMethods;
@@ -27,9 +26,9 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task CredentialShowsTheMemberWithTheQrCodeInFullBrightnessAndFeedsTheWidget()
         {
-            await HomeTiles.LogIn();
-            HomeTiles.Tap("Credential");
-            await HomeTiles.Pick(100001);
+            await Ui.LogIn();
+            Ui.TapTile("Credential");
+            await Ui.Pick(100001);
             await Ui.WaitFor(() => Ui.Screen is ElectronicCredentialView);
             var credential = Ui.ViewModel<ElectronicCredentialViewModel>();
             await Ui.WaitFor(() => credential.Barcode != null);
@@ -51,9 +50,9 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task ContactIsConfirmedAsItIsRejectsABadPhoneAndSavesAChange()
         {
-            await HomeTiles.LogIn();
-            HomeTiles.Tap("Credential");
-            await HomeTiles.Pick(100002);
+            await Ui.LogIn();
+            Ui.TapTile("Credential");
+            await Ui.Pick(100002);
             await Ui.WaitFor(() => Ui.Screen is ContactView);
             var contact = Ui.ViewModel<ContactViewModel>();
             await Ui.WaitFor(() => contact.LastUpdate != null);
@@ -71,27 +70,27 @@ namespace LanmeRix.Tests
             Assert.Contains("[api] POST ConfirmarContacto 200", Ui.Printed);
             Assert.Contains("[toast] Se confirmó la información de tu contacto.", Ui.Printed);
 
-            ((IMenuItemController)Ui.Screen.ToolbarItems.Single(t => t.Text == "Contacto")).Activate();
+            Ui.TapToolbar("Contacto");
             await Ui.WaitFor(() => Ui.Screen is ContactView);
             contact = Ui.ViewModel<ContactViewModel>();
             await Ui.WaitFor(() => contact.LastUpdate == DateTime.Today.ToString("dd/MM/yyyy"));
             Ui.Find<Entry>(e => e.AutomationId == "Name").Text = "Pedro Pérez";
             Ui.Tap("Modificar");
-            await Ui.WaitFor(() => HomeTiles.Printed().Contains("[toast] Se actualizó la información de tu contacto."));
+            await Ui.WaitFor(() => Ui.Printed.Contains("[toast] Se actualizó la información de tu contacto."));
 
             await Ui.Screen.Navigation.PopAsync();
-            ((IMenuItemController)Ui.Screen.ToolbarItems.Single(t => t.Text == "Contacto")).Activate();
+            Ui.TapToolbar("Contacto");
             await Ui.WaitFor(() => Ui.Screen is ContactView && Ui.ViewModel<ContactViewModel>().ContactName == "Pedro Pérez");
         }
 
         [Fact]
         public async Task ContactStopsEachMistakeAndAnUnchangedOneNeedsNoSaving()
         {
-            await HomeTiles.LogIn();
-            HomeTiles.Tap("Credential");
-            await HomeTiles.Pick(100001);
+            await Ui.LogIn();
+            Ui.TapTile("Credential");
+            await Ui.Pick(100001);
             await Ui.WaitFor(() => Ui.Screen is ElectronicCredentialView);
-            ((IMenuItemController)Ui.Screen.ToolbarItems.Single(t => t.Text == "Contacto")).Activate();
+            Ui.TapToolbar("Contacto");
             await Ui.WaitFor(() => Ui.Screen is ContactView);
             var contact = Ui.ViewModel<ContactViewModel>();
             await Ui.WaitFor(() => contact.LastUpdate != null);

@@ -17,11 +17,12 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task DisabilitiesTileListsTheLastSixMonthsAndOpensTheTappedLeavesCertificate()
         {
-            await PrescriptionTests.LogInAndTapTile("100001", "Maria2024", "Disabilities");
-            await Ui.WaitFor(() => Ui.Screen is DisabilitiesView && PrescriptionTests.Rows<Disability>() != null);
-            Assert.Equal(new[] { 9001, 9002 }, PrescriptionTests.Rows<Disability>().Select(d => d.CveIncap));
+            await Ui.LogIn();
+            Ui.TapTile("Disabilities");
+            await Ui.WaitFor(() => Ui.Screen is DisabilitiesView);
+            Assert.Equal(new[] { 9001, 9002 }, (await Ui.Rows<Disability>()).Select(d => d.CveIncap));
 
-            await PrescriptionTests.TapRow<Disability>(d => d.CveIncap == 9001);
+            await Ui.TapRow<Disability>(d => d.CveIncap == 9001);
             var path = Path.Combine(Environment.GetEnvironmentVariable("LANMERIX_DATA"), "Mi Incapacidad.pdf");
             await Ui.WaitFor(() => Ui.Printed.Contains("[pdf] application/pdf " + path));
             var pdf = Encoding.Latin1.GetString(File.ReadAllBytes(path));
@@ -32,12 +33,13 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task ALeaveTheServerWillNotCertifyShowsTheAlertAndNoPdf()
         {
-            await PrescriptionTests.LogInAndTapTile("100001", "Maria2024", "Disabilities");
-            await Ui.WaitFor(() => Ui.Screen is DisabilitiesView && PrescriptionTests.Rows<Disability>() != null);
+            await Ui.LogIn();
+            Ui.TapTile("Disabilities");
+            await Ui.WaitFor(() => Ui.Screen is DisabilitiesView);
             // Another unit's key: the server refuses the certificate of a leave that is not of this unit.
-            PrescriptionTests.Rows<Disability>()[0].Unidad_Ori = 201;
+            (await Ui.Rows<Disability>())[0].Unidad_Ori = 201;
 
-            await PrescriptionTests.TapRow<Disability>(d => d.CveIncap == 9001);
+            await Ui.TapRow<Disability>(d => d.CveIncap == 9001);
             await Ui.WaitFor(() => Ui.Printed.Contains("[alert] Generar Certificado: No fue posible generar el documento de incapacidad seleccionado"));
             Assert.DoesNotContain("[pdf]", Ui.Printed);
         }

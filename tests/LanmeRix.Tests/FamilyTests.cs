@@ -13,14 +13,14 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task FamilyPickListsTheFamilyFromTheServerAndSendsAMemberToConfirmToTheContactFirst()
         {
-            await HomeTiles.LogIn();
-            HomeTiles.Tap("YourAppointments");
+            await Ui.LogIn();
+            Ui.TapTile("YourAppointments");
 
-            var family = await HomeTiles.Family();
+            var family = await Ui.Family();
             Assert.Equal(new[] { "María López García", "Sofía Pérez López" }, family.Items.Select(a => a.Title).OrderBy(n => n));
             Assert.All(new TableHelper<OfflineAffiliate>().GetItems(), a => Assert.Equal("Clínica Hospital Mexicali", a.UnidadMedica));
 
-            await HomeTiles.Pick(100002);
+            await Ui.Pick(100002);
             await Ui.WaitFor(() => Ui.Screen is ContactView);
             var stack = Ui.Screen.Navigation.NavigationStack;
             Assert.IsType<AllAppointmentsView>(stack[stack.Count - 2]);

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using LanmeRix.ViewModels.Authentication;
 using LanmeRix.ViewModels.MainMenu;
 using LanmeRix.Views.MainMenu;
 using Xamarin.Forms;
@@ -53,15 +52,8 @@ namespace LanmeRix.Tests
 
         private static async Task<FeedbackViewModel> OpenFeedback()
         {
-            TestData.Launch();
-            var login = Ui.ViewModel<LoginViewModel>();
-            login.AffiliateNumber = "100001";
-            login.Password = "Maria2024";
-            Ui.Tap("Iniciar sesión");
-            await Ui.WaitFor(() => Ui.Screen is MainMenuDetail);
-
-            var tile = Ui.Find<Image>(i => i.AutomationId == "Feedback");
-            ((TapGestureRecognizer)tile.GestureRecognizers[0]).SendTapped(tile);
+            await Ui.LogIn();
+            Ui.TapTile("Feedback");
             await Ui.WaitFor(() => Ui.Screen is FeedbackView && Ui.Find<Picker>(p => true).Items.Count == 4);
             return Ui.ViewModel<FeedbackViewModel>();
         }

@@ -4,7 +4,6 @@ using LanmeRix.ViewModels.Loans;
 using LanmeRix.Views.Loans;
 using Xamarin.Forms;
 using Xunit;
-using static LanmeRix.Tests.HomeSteps;
 
 namespace LanmeRix.Tests
 {
@@ -41,9 +40,10 @@ namespace LanmeRix.Tests
 
         private static async Task<LoanSimulatorViewModel> OpenSimulator()
         {
-            await LogInAndTapTile("100001", "Maria2024", "Loans");
+            await Ui.LogIn();
+            Ui.TapTile("Loans");
             await Ui.WaitFor(() => Ui.Screen is YourLoansMenuView);
-            await TapRow<MenuRow>(row => row.Title == "Simula tu préstamo");
+            await Ui.TapRow<MenuRow>(row => row.Title == "Simula tu préstamo");
             await Ui.WaitFor(() => Ui.Screen is LoanSimulatorView);
             var simulator = Ui.ViewModel<LoanSimulatorViewModel>();
             await Ui.WaitFor(() => simulator.IsLoanAvailable);

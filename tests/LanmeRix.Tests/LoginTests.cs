@@ -3,10 +3,7 @@ using System.Threading.Tasks;
 using LanmeRix.Database.Helpers;
 using LanmeRix.Database.Tables;
 using LanmeRix.ViewModels.Authentication;
-using LanmeRix.ViewModels.MainMenu;
 using LanmeRix.Views.Authentication;
-using LanmeRix.Views.MainMenu;
-using Xamarin.Forms;
 using Xunit;
 
 namespace LanmeRix.Tests
@@ -16,14 +13,8 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task LogInEntersTheMainMenuWithTheProfileAndStoresTheFamily()
         {
-            TestData.Launch();
-            var login = Ui.ViewModel<LoginViewModel>();
-            login.AffiliateNumber = "100001";
-            login.Password = "Maria2024";
-            Ui.Tap("Iniciar sesión");
-
-            await Ui.WaitFor(() => Ui.Screen is MainMenuDetail);
-            var header = (MainMenuMasterViewModel)((MainMenuMaster)Application.Current.MainPage).Master.BindingContext;
+            await Ui.LogIn();
+            var header = Ui.MenuHeader();
             Assert.Equal(("100001", "María López García", "Clínica Hospital Mexicali"), (header.AffiliateNumber, header.Username, header.MedicalUnit));
             Assert.Equal(new[] { 100001, 100002 }, new TableHelper<OfflineAffiliate>().GetItems().Select(a => a.NumAfiliacion).OrderBy(n => n));
         }

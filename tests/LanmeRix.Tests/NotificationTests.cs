@@ -4,9 +4,7 @@ using System.Threading.Tasks;
 using Firebase.Messaging;
 using LanmeRix.Database.Tables;
 using LanmeRix.Droid.Services.Firebase;
-using LanmeRix.ViewModels.Authentication;
 using LanmeRix.ViewModels.MainMenu.Notifications;
-using LanmeRix.Views.MainMenu;
 using LanmeRix.Views.MainMenu.Notifications;
 using Xamarin.Forms;
 using Xunit;
@@ -18,7 +16,7 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task InboxListsThePushesNewestFirstAndTheBadgeCountsTheUnreadOnes()
         {
-            var home = await LogIn();
+            var home = await Ui.LogIn();
             foreach (var title in new[] { "Primera", "Segunda", "Tercera" })
             {
                 Push(new Dictionary<string, string> { ["id"] = "7", ["title"] = title, ["body"] = "Aviso " + title }, null);
@@ -30,7 +28,7 @@ namespace LanmeRix.Tests
             Assert.Equal(new[] { "Tercera", "Segunda", "Primera" }, inbox.Items.Select(n => n.Title));
             Ui.Find<ListView>(l => true).NotifyRowTapped(1, null);
             Assert.Equal(new[] { NotificationState.Unread, NotificationState.Read, NotificationState.Unread }, inbox.Items.Select(n => n.Status));
-            ToolbarTap("Eliminar leídas");
+            Ui.TapToolbar("Eliminar leídas");
             Assert.Equal(new[] { "Tercera", "Primera" }, inbox.Items.Select(n => n.Title));
 
             await home.Navigation.PopAsync();
@@ -40,37 +38,23 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task PushWithoutDataUsesItsNotificationBlockAndMarkingAllReadClearsTheBadge()
         {
-            var home = await LogIn();
+            var home = await Ui.LogIn();
             Push(null, new RemoteMessage.Notification("3", "Campaña", "Vacunación gratuita", null));
             Assert.Equal("Notificaciones (1)", home.ToolbarItems[0].Text);
 
             var inbox = await OpenInbox(home);
             Assert.Equal(("Campaña", "Vacunación gratuita", ""), (inbox.Items[0].Title, inbox.Items[0].Description, inbox.Items[0].ActionUrl));
-            ToolbarTap("Marcar leídas");
+            Ui.TapToolbar("Marcar leídas");
             Assert.Equal(NotificationState.Read, inbox.Items.Single().Status);
-            ToolbarTap("Eliminar leídas");
+            Ui.TapToolbar("Eliminar leídas");
             Assert.True(inbox.IsListEmpty);
 
             await home.Navigation.PopAsync();
             await Ui.WaitFor(() => Ui.Screen == home && home.ToolbarItems[0].Text == "Notificaciones");
         }
 
-        private static async Task<Page> LogIn()
-        {
-            TestData.Launch();
-            var login = Ui.ViewModel<LoginViewModel>();
-            login.AffiliateNumber = "100001";
-            login.Password = "Maria2024";
-            Ui.Tap("Iniciar sesión");
-            await Ui.WaitFor(() => Ui.Screen is MainMenuDetail);
-            return Ui.Screen;
-        }
-
         private static void Push(IDictionary<string, string> data, RemoteMessage.Notification notification) =>
             new MyFirebaseMessagingService().OnMessageReceived(new RemoteMessage(data, notification));
-
-        private static void ToolbarTap(string text) =>
-            ((IMenuItemController)Ui.Screen.ToolbarItems.First(t => t.Text == text)).Activate();
 
         private static async Task<NotificationViewModel> OpenInbox(Page home)
         {

@@ -11,7 +11,6 @@ using LanmeRix.Views.PublicationsMenu;
 using LanmeRix.Views.YourHealthMenu;
 using Xamarin.Forms;
 using Xunit;
-using static LanmeRix.Tests.HomeSteps;
 
 namespace LanmeRix.Tests
 {
@@ -20,23 +19,24 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task NewsAsksForTheBmiFirstThenShowsTheProfilesPublicationWithItsImagesAndZoom()
         {
-            await LogInAndTapTile("100001", "Maria2024", "News");
+            await Ui.LogIn();
+            Ui.TapTile("News");
             Assert.Contains("[alert] Debes calcular tu IMC antes de entrar a esta sección: ¿Quieres calcular tu IMC? [Si/No] -> Si", Ui.Printed);
             Assert.IsType<BodyMassCalculationView>(Ui.Screen);
             Ui.Find<Entry>(e => e.AutomationId == "Weight").Text = "80";
             Ui.Find<Entry>(e => e.AutomationId == "Height").Text = "1.70";
             await Ui.Screen.Navigation.PopAsync();
 
-            TapTile("News");
+            Ui.TapTile("News");
             await Ui.WaitFor(() => Ui.Screen is SectionsView);
-            await TapRow<Catalog>(c => c.VALOR == "Hábitos saludables");
+            await Ui.TapRow<Catalog>(c => c.VALOR == "Hábitos saludables");
             await Ui.WaitFor(() => Ui.Screen is CatalogsView);
-            await TapRow<Catalog>(c => c.VALOR == "Actividad física");
+            await Ui.TapRow<Catalog>(c => c.VALOR == "Actividad física");
             await Ui.WaitFor(() => Ui.Screen is PublicationsView);
             // Shown only to readers with a BMI of 25 or more: 80 kg at 1.70 m gives 27.7.
-            Assert.Equal(new[] { "Camina 30 minutos al día" }, (await Rows<PublicationNR>()).Select(p => p.TITULO));
+            Assert.Equal(new[] { "Camina 30 minutos al día" }, (await Ui.Rows<PublicationNR>()).Select(p => p.TITULO));
 
-            await TapRow<PublicationNR>(p => true);
+            await Ui.TapRow<PublicationNR>(p => true);
             await Ui.WaitFor(() => Ui.Screen is PublicationDetailView);
             var detail = Ui.ViewModel<PublicationDetailViewModel>();
             await Ui.WaitFor(() => detail.PublicationTitle != null);
@@ -45,8 +45,7 @@ namespace LanmeRix.Tests
             Assert.NotEqual(stored.ImagenPrimaria, stored.ImagenSecundaria);
             Assert.NotEmpty(stored.ImagenSecundaria);
 
-            var contentImage = Ui.Find<Image>(i => i.Source == detail.ContentImage && i.GestureRecognizers.Count > 0);
-            contentImage.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(contentImage);
+            Ui.TapView(Ui.Find<Image>(i => i.Source == detail.ContentImage && i.GestureRecognizers.Count > 0));
             await Ui.WaitFor(() => Ui.Screen is ImageZoomView);
             Assert.Same(detail.ContentImage, Ui.Find<Image>(i => true).Source);
         }
@@ -55,22 +54,23 @@ namespace LanmeRix.Tests
         public async Task NewsAsksAgainAfterNoHidesWomensTopicsFromAManAndKeepsTheFiveLatestPublications()
         {
             Xamarin.Forms.Forms.NextAlertAnswer = false;
-            await LogInAndTapTile("200001", "Jose2024", "News");
+            await Ui.LogIn("200001", "Jose2024");
+            Ui.TapTile("News");
             await Ui.WaitFor(() => Ui.Printed.Contains("[Si/No] -> No"));
             Assert.IsType<MainMenuDetail>(Ui.Screen);
-            TapTile("News");
+            Ui.TapTile("News");
             await Ui.WaitFor(() => Ui.Screen is BodyMassCalculationView);
             await Ui.Screen.Navigation.PopAsync();
 
             AppContainer.Container.Locate<ISessionService>().SetBMI(24.5);
-            TapTile("News");
+            Ui.TapTile("News");
             await Ui.WaitFor(() => Ui.Screen is SectionsView);
-            await TapRow<Catalog>(c => c.VALOR == "Hábitos saludables");
+            await Ui.TapRow<Catalog>(c => c.VALOR == "Hábitos saludables");
             await Ui.WaitFor(() => Ui.Screen is CatalogsView);
             var categories = Ui.Screen;
-            await TapRow<Catalog>(c => c.VALOR == "Salud de la mujer");
+            await Ui.TapRow<Catalog>(c => c.VALOR == "Salud de la mujer");
             await Ui.WaitFor(() => Ui.Screen is PublicationsView);
-            Assert.Empty(await Rows<PublicationNR>());
+            Assert.Empty(await Ui.Rows<PublicationNR>());
             Assert.Equal("No se encontraron publicaciones, por favor intente más tarde", Ui.Find<Label>(l => l.AutomationId == "EmptyListError").Text);
             await Ui.Screen.Navigation.PopAsync();
 
@@ -80,12 +80,12 @@ namespace LanmeRix.Tests
                 table.SaveItem(new PublicationDB { IdPublicacion = id, Titulo = "Guardada " + id });
             }
             await Ui.WaitFor(() => Ui.Screen == categories);
-            await TapRow<Catalog>(c => c.VALOR == "Alimentación");
+            await Ui.TapRow<Catalog>(c => c.VALOR == "Alimentación");
             await Ui.WaitFor(() => Ui.Screen is PublicationsView);
             var publications = Ui.Screen;
             for (var visit = 0; visit < 2; visit++)
             {
-                await TapRow<PublicationNR>(p => p.TITULO == "El plato del bien comer");
+                await Ui.TapRow<PublicationNR>(p => p.TITULO == "El plato del bien comer");
                 await Ui.WaitFor(() => (Ui.Screen.BindingContext as PublicationDetailViewModel)?.IsContentImageVisible == true);
                 await Ui.Screen.Navigation.PopAsync();
                 await Ui.WaitFor(() => Ui.Screen == publications);

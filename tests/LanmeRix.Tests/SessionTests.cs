@@ -20,8 +20,8 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task LogOutReturnsToLoginAndClearsTheSessionKeys()
         {
-            await LogIn("100001", "Maria2024");
-            TapMenuRow("Cerrar sesión");
+            await Ui.LogIn();
+            Ui.TapMenuRow("Cerrar sesión");
 
             Assert.IsType<LoginView>(Ui.Screen);
             var session = AppContainer.Container.Locate<ISessionService>();
@@ -34,8 +34,8 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task ChangePasswordMakesTheNextLoginNeedTheNewOne()
         {
-            await LogIn("100001", "Maria2024");
-            TapMenuRow("Cambiar Contraseña");
+            await Ui.LogIn();
+            Ui.TapMenuRow("Cambiar Contraseña");
             var change = Ui.ViewModel<ChangePasswordViewModel>();
             change.PasswordAnterior = "Maria2024";
             change.PasswordNuevo = "Maria2025";
@@ -48,11 +48,8 @@ namespace LanmeRix.Tests
             await Ui.WaitFor(() => Ui.Screen is MainMenuDetail);
             Assert.Contains("[alert] Cambio de Contraseña: Tu contraseña ha sido actualizada.", Ui.Printed);
 
-            TapMenuRow("Cerrar sesión");
-            var login = Ui.ViewModel<LoginViewModel>();
-            login.AffiliateNumber = "100001";
-            login.Password = "Maria2024";
-            Ui.Tap("Iniciar sesión");
+            Ui.TapMenuRow("Cerrar sesión");
+            var login = Ui.SubmitLogin("100001", "Maria2024");
             await Ui.WaitFor(() => login.AreViewsEnabled && !string.IsNullOrEmpty(login.ErrorText));
             Assert.StartsWith("La contraseña es incorrecta.", login.ErrorText);
 
@@ -64,8 +61,8 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task ChangePasswordChecksEachFieldThenShowsTheServersRefusal()
         {
-            await LogIn("100001", "Maria2024");
-            TapMenuRow("Cambiar Contraseña");
+            await Ui.LogIn();
+            Ui.TapMenuRow("Cambiar Contraseña");
             var change = Ui.ViewModel<ChangePasswordViewModel>();
             var steps = new (System.Action Fill, string Message)[]
             {
@@ -90,9 +87,9 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task AStoredSessionOpensTheMainMenuAtTheNextStart()
         {
-            await LogIn("200001", "Jose2024");
+            await Ui.LogIn("200001", "Jose2024");
             Assert.IsType<MainMenuDetail>(TestData.Launch(keepData: true));
-            Assert.Equal("José Ramírez Torres", MenuHeader().Username);
+            Assert.Equal("José Ramírez Torres", Ui.MenuHeader().Username);
         }
 
         [Fact]
@@ -100,8 +97,8 @@ namespace LanmeRix.Tests
         {
             TestData.Launch();
             Ui.Find<Switch>(s => s.AutomationId == "RememberCredentials").IsToggled = true;
-            await LogIn("100001", "Maria2024", launch: false);
-            TapMenuRow("Cerrar sesión");
+            await Ui.LogIn(launch: false);
+            Ui.TapMenuRow("Cerrar sesión");
 
             TestData.Launch(keepData: true);
             var login = Ui.ViewModel<LoginViewModel>();
@@ -126,33 +123,6 @@ namespace LanmeRix.Tests
 
             themeSwitch.IsToggled = false;
             Assert.IsType<LightTheme>(Application.Current.Resources);
-        }
-
-        private static async Task LogIn(string number, string password, bool launch = true)
-        {
-            if (launch)
-            {
-                TestData.Launch();
-            }
-
-            var login = Ui.ViewModel<LoginViewModel>();
-            login.AffiliateNumber = number;
-            login.Password = password;
-            Ui.Tap("Iniciar sesión");
-            await Ui.WaitFor(() => Ui.Screen is MainMenuDetail);
-        }
-
-        private static MainMenuMasterViewModel MenuHeader() =>
-            (MainMenuMasterViewModel)((MainMenuMaster)Application.Current.MainPage).Master.BindingContext;
-
-        /// <summary>Taps the side menu row with this title, as the menu's ListView reports it.</summary>
-        private static void TapMenuRow(string title)
-        {
-            var menu = ((MainMenuMaster)Application.Current.MainPage).Master;
-            var list = (ListView)((ContentPage)menu).Content;
-            var groups = MenuHeader().NavigationGroups;
-            var group = groups.First(g => g.Any(r => r.Title == title));
-            list.NotifyRowTapped(groups.IndexOf(group), group.FindIndex(r => r.Title == title));
         }
     }
 }

@@ -4,7 +4,6 @@ using LanmeRix.ViewModels.AffiliateServices.VioletPoint;
 using LanmeRix.Views.AffiliateServices.VioletPoint;
 using Xamarin.Forms;
 using Xunit;
-using static LanmeRix.Tests.HomeSteps;
 using VioletPointRow = LanmeRix.Models.NetworkResponses.VioletPoint;
 
 namespace LanmeRix.Tests
@@ -15,7 +14,7 @@ namespace LanmeRix.Tests
         public async Task SurveyIsStoredOnlyWhenCompleteTheDirectoryPairsPhonesAnd911Dials()
         {
             await OpenSurvey();
-            var answers = All<RadioButton>();
+            var answers = Ui.All<RadioButton>();
             for (var question = 0; question < 15; question++)
             {
                 answers[2 * question + 1].IsChecked = true;
@@ -33,8 +32,8 @@ namespace LanmeRix.Tests
             Ui.Tap("Tijuana");
             await Ui.WaitFor(() => Ui.Screen is VioletDirectoryView);
             // Tijuana's second point is inactive.
-            Assert.Equal(new[] { "Instituto Municipal de la Mujer Tijuana" }, (await Rows<VioletPointRow>()).Select(p => p.Institucion));
-            await TapRow<VioletPointRow>(p => true);
+            Assert.Equal(new[] { "Instituto Municipal de la Mujer Tijuana" }, (await Ui.Rows<VioletPointRow>()).Select(p => p.Institucion));
+            await Ui.TapRow<VioletPointRow>(p => true);
             await Ui.WaitFor(() => Ui.Screen is DetailVioletPointView);
             var phones = Ui.ViewModel<DetailVioletPointViewModel>().Marcados;
             Assert.Equal(new[] { ("(664)5550160", "6645550160"), ("(664)5550161", "6645550161") }, phones.Select(p => (p.Title, p.Subtitle)));
@@ -53,7 +52,7 @@ namespace LanmeRix.Tests
         public async Task DecliningTheSurveySendsNothingAndACityWithoutPointsSaysSo()
         {
             await OpenSurvey();
-            foreach (var answer in All<RadioButton>().Where((radio, index) => index % 2 == 0))
+            foreach (var answer in Ui.All<RadioButton>().Where((radio, index) => index % 2 == 0))
             {
                 answer.IsChecked = true;
             }
@@ -69,13 +68,14 @@ namespace LanmeRix.Tests
             await Ui.WaitFor(() => Ui.Screen is VioletDirectoryCityView);
             Ui.Tap("Rosarito");
             await Ui.WaitFor(() => Ui.Screen is VioletDirectoryView);
-            Assert.Empty(await Rows<VioletPointRow>());
+            Assert.Empty(await Ui.Rows<VioletPointRow>());
             Assert.Equal("No se pudo obtener la información de los puntos violetas.", Ui.Find<Label>(l => l.AutomationId == "EmptyListError").Text);
         }
 
         private static async Task OpenSurvey()
         {
-            await LogInAndTapTile("100001", "Maria2024", "VioletPoint");
+            await Ui.LogIn();
+            Ui.TapTile("VioletPoint");
             await Ui.WaitFor(() => Ui.Screen is VioletPointView);
             Ui.Tap("Encuesta");
             await Ui.WaitFor(() => Ui.Screen is VioletPointSurveyView);
