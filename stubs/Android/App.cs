@@ -8,6 +8,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
+using Xamarin.Forms.Platform.Android;
 
 namespace Android.App
 {
@@ -67,11 +68,11 @@ namespace Android.App
         public void CallActivityOnCreate(Activity activity, Bundle icicle)
         {
             activity.Intent = activity.Intent ?? new Intent("android.intent.action.MAIN");
-            activity.OnCreate(icicle);
+            PlatformServices.RunOnMainThread(() => activity.OnCreate(icicle));
         }
 
         /// <summary>Hands a new intent to a running activity.</summary>
-        public void CallActivityOnNewIntent(Activity activity, Intent intent) => activity.OnNewIntent(intent);
+        public void CallActivityOnNewIntent(Activity activity, Intent intent) => PlatformServices.RunOnMainThread(() => activity.OnNewIntent(intent));
     }
 
     /// <summary>The app's process-wide state.</summary>

@@ -1,8 +1,8 @@
 // Plain stand-in for what Xamarin.Forms.Platform.Android gives Forms (AndroidPlatformServices,
 // AndroidTicker, AndroidDeviceInfo, ResourcesProvider), without drawing. The main thread is a
 // lock: BeginInvokeOnMainThread runs the action at once on the caller's thread holding it, and
-// timer callbacks hold it too, so UI work never overlaps and its effect is there when the call
-// returns. Animations are off, as with the system setting, so they finish at once.
+// timer callbacks and awaited work resumed from the main thread hold it too, so UI work never
+// overlaps and its effect is there when the call returns. Animations are off, as with the system setting, so they finish at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -133,12 +133,37 @@ namespace Xamarin.Forms.Platform.Android
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(Size.Zero);
 
+        /// <summary>
+        /// Runs the action as the main thread: awaited work that it starts resumes on the main
+        /// thread too, as with Android's looper.
+        /// </summary>
         internal static void RunOnMainThread(Action action)
         {
             lock (_mainThread)
             {
-                action();
+                var outer = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(MainThreadContext.Instance);
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(outer);
+                }
             }
+        }
+
+        /// <summary>Posts work back to the main thread.</summary>
+        private sealed class MainThreadContext : SynchronizationContext
+        {
+            internal static readonly MainThreadContext Instance = new MainThreadContext();
+
+            public override void Post(SendOrPostCallback d, object state) => ThreadPool.QueueUserWorkItem(_ => RunOnMainThread(() => d(state)));
+
+            public override void Send(SendOrPostCallback d, object state) => RunOnMainThread(() => d(state));
+
+            public override SynchronizationContext CreateCopy() => this;
         }
 
         private static bool IsFramework(string name)

@@ -72,7 +72,7 @@ namespace LanmeRix.Server
                 {
                     Handle(await _listener.GetContextAsync());
                 }
-                catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is IOException)
+                catch (Exception e) when (_stopped || e is HttpListenerException || e is ObjectDisposedException || e is IOException)
                 {
                     // Stopped, or the client went away.
                 }
@@ -114,6 +114,9 @@ namespace LanmeRix.Server
             context.Response.StatusCode = status;
             context.Response.ContentType = contentType;
             context.Response.ContentLength64 = bytes.Length;
+            // Each answer closes its connection, so a replacement started again on the same port
+            // never meets a connection kept from the one before.
+            context.Response.KeepAlive = false;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }

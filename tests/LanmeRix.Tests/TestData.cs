@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Android.App;
 using Android.Runtime;
 using LanmeRix.Droid;
@@ -47,6 +48,12 @@ namespace LanmeRix.Tests
             Ui.ClearPrinted();
             new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
             new Instrumentation().CallActivityOnCreate(new MainActivity(), null);
+
+            // The test goes on as the main thread does: its awaited steps resume there, in turn
+            // with the app's own work.
+            SynchronizationContext mainThread = null;
+            Device.BeginInvokeOnMainThread(() => mainThread = SynchronizationContext.Current);
+            SynchronizationContext.SetSynchronizationContext(mainThread);
             return Forms.CurrentPage;
         }
 

@@ -57,13 +57,13 @@ namespace LanmeRix.Tests
         internal static T ViewModel<T>() => (T)Screen.BindingContext;
 
         /// <summary>Taps the button with this text on the page on screen.</summary>
-        internal static void Tap(string text) => ((IButtonController)Find<Button>(b => b.Text == text)).SendClicked();
+        internal static void Tap(string text) => OnMainThread(() => ((IButtonController)Find<Button>(b => b.Text == text)).SendClicked());
 
         /// <summary>Taps a view as a finger does: its tap recognizer fires.</summary>
-        internal static void TapView(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(view);
+        internal static void TapView(View view) => OnMainThread(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(view));
 
         /// <summary>Activates the toolbar item with this text on the page on screen.</summary>
-        internal static void TapToolbar(string text) => ((IMenuItemController)Screen.ToolbarItems.Single(t => t.Text == text)).Activate();
+        internal static void TapToolbar(string text) => OnMainThread(() => ((IMenuItemController)Screen.ToolbarItems.Single(t => t.Text == text)).Activate());
 
         /// <summary>Finds an element of the page on screen.</summary>
         internal static T Find<T>(Func<T, bool> match) where T : Element => Descendants(Screen).OfType<T>().First(match);
@@ -138,7 +138,7 @@ namespace LanmeRix.Tests
         internal static async Task TapRow<T>(Func<T, bool> match)
         {
             var rows = await Rows<T>();
-            Find<ListView>(l => l.ItemsSource == rows).NotifyRowTapped(rows.IndexOf(rows.First(match)), null);
+            OnMainThread(() => Find<ListView>(l => l.ItemsSource == rows).NotifyRowTapped(rows.IndexOf(rows.First(match)), null));
         }
 
         /// <summary>Waits for the family list of the tapped tile and returns its view model.</summary>
@@ -160,7 +160,7 @@ namespace LanmeRix.Tests
         internal static void TapCard(ListView list, int row, string button)
         {
             var cell = (ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[row];
-            ((IButtonController)Descendants(cell.View).OfType<Button>().Single(b => b.Text == button)).SendClicked();
+            OnMainThread(() => ((IButtonController)Descendants(cell.View).OfType<Button>().Single(b => b.Text == button)).SendClicked());
         }
 
         /// <summary>Gets the view model of the side menu: its profile header and its rows.</summary>
@@ -173,8 +173,11 @@ namespace LanmeRix.Tests
             var list = (ListView)((ContentPage)((MainMenuMaster)Application.Current.MainPage).Master).Content;
             var groups = MenuHeader().NavigationGroups;
             var group = groups.First(g => g.Any(r => r.Title == title));
-            list.NotifyRowTapped(groups.IndexOf(group), group.FindIndex(r => r.Title == title), null);
+            OnMainThread(() => list.NotifyRowTapped(groups.IndexOf(group), group.FindIndex(r => r.Title == title), null));
         }
+
+        /// <summary>Does a user's step on the main thread, in turn with the app's own work, as a touch is.</summary>
+        internal static void OnMainThread(Action step) => Device.BeginInvokeOnMainThread(step);
 
         private static IEnumerable<Element> Descendants(Element element) =>
             new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
