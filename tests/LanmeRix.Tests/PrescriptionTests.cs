@@ -37,6 +37,23 @@ namespace LanmeRix.Tests
         }
 
         [Fact]
+        public async Task MedicinesThatCannotBeLoadedShowTheErrorText()
+        {
+            await Ui.LogIn();
+            Ui.TapTile("Prescription");
+            await Ui.Pick(100001);
+            await Ui.WaitFor(() => Ui.Screen is PrescriptionsView);
+            // Another unit's key: the server finds no such prescription and answers with an error.
+            (await Ui.Rows<Prescription>())[0].UnidadOri = 201;
+
+            await Ui.TapRow<Prescription>(p => p.CveReceta == 7001);
+            await Ui.WaitFor(() => Ui.Screen is MedicinesView && !Ui.ViewModel<MedicinesViewModel>().IsLoading);
+            var medicines = Ui.ViewModel<MedicinesViewModel>();
+            Assert.True(medicines.IsEmpty);
+            Assert.Equal("No se pudierion cargar los medicamentos", medicines.EmptyListError);
+        }
+
+        [Fact]
         public async Task MedicinesTileListsTheSpecialtyMedicinesStillToCollect()
         {
             await Ui.LogIn();
