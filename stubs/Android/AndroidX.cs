@@ -84,7 +84,7 @@ namespace AndroidX.Core.App
             public Builder SetLargeIcon(Bitmap icon) => this;
 
             /// <summary>Sets what a tap starts.</summary>
-            public Builder SetContentIntent(PendingIntent intent) => this;
+            public Builder SetContentIntent(PendingIntent intent) => With(() => _notification.ContentIntent = intent);
 
             /// <summary>Builds the notification.</summary>
             public Notification Build() => _notification;

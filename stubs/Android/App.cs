@@ -359,6 +359,8 @@ namespace Android.App
         internal string Title { get; set; }
 
         internal string Text { get; set; }
+
+        internal PendingIntent ContentIntent { get; set; }
     }
 
     /// <summary>Importance of a channel.</summary>
@@ -407,6 +409,9 @@ namespace Android.App
         {
         }
 
+        /// <summary>Gets the intent that a tap on the last posted notification starts, or null (for a host or tests).</summary>
+        public Intent LastContentIntent { get; private set; }
+
         /// <summary>Gets the notification manager.</summary>
         public static NotificationManager FromContext(Context context) => Shared;
 
@@ -419,7 +424,11 @@ namespace Android.App
         }
 
         /// <summary>Posts a notification.</summary>
-        public void Notify(int id, Notification notification) => StandIn.Print($"[notification] {id} {notification.Title}: {notification.Text}");
+        public void Notify(int id, Notification notification)
+        {
+            LastContentIntent = notification.ContentIntent?.Intent;
+            StandIn.Print($"[notification] {id} {notification.Title}: {notification.Text}");
+        }
     }
 
     /// <summary>Flags of a pending intent.</summary>
@@ -436,11 +445,14 @@ namespace Android.App
     /// <summary>An intent the system starts later.</summary>
     public sealed class PendingIntent : Java.Lang.Object
     {
-        private PendingIntent()
+        private PendingIntent(Intent intent)
         {
+            Intent = intent;
         }
 
+        internal Intent Intent { get; }
+
         /// <summary>Wraps an intent that starts an activity.</summary>
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
     }
 }
