@@ -22,6 +22,18 @@ namespace LanmeRix.Tests
     /// </summary>
     public class HealthTests : IDisposable
     {
+        /// <summary>Logs in, enters a high pressure and taps the button it brings.</summary>
+        private static async Task TapNearestUnitWithHighPressure()
+        {
+            await Ui.LogIn();
+            await OpenHealthRow("Presión arterial");
+            await Ui.WaitFor(() => Ui.Screen is PressureCalculationView);
+            TypeAndLeave("Systolic", "150");
+            TypeAndLeave("Diastolic", "95");
+            await Ui.WaitFor(() => Ui.Find<Button>(b => b.AutomationId == "GotoClinic").IsVisible);
+            Ui.Tap("Mostrar unidad cercana");
+        }
+
         private static ISessionService Session => AppContainer.Container.Locate<ISessionService>();
 
         /// <summary>The phone goes back to having no position and no step sensor.</summary>
@@ -135,14 +147,7 @@ namespace LanmeRix.Tests
             // Beside Clínica Tijuana; María's own unit, listed first, is Mexicali.
             Environment.SetEnvironmentVariable("LANMERIX_LATITUDE", "32.52");
             Environment.SetEnvironmentVariable("LANMERIX_LONGITUDE", "-117.03");
-            await Ui.LogIn();
-            await OpenHealthRow("Presión arterial");
-            await Ui.WaitFor(() => Ui.Screen is PressureCalculationView);
-            TypeAndLeave("Systolic", "150");
-            TypeAndLeave("Diastolic", "95");
-            await Ui.WaitFor(() => Ui.Find<Button>(b => b.AutomationId == "GotoClinic").IsVisible);
-
-            Ui.Tap("Mostrar unidad cercana");
+            await TapNearestUnitWithHighPressure();
             await Ui.WaitFor(() => Ui.Printed.Contains("[map]"));
             Assert.Contains("[api] POST Unidades 200", Ui.Printed);
             Assert.Contains("[map] 32.5149,-117.0382 Clínica Tijuana", Ui.Printed);
@@ -151,14 +156,7 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task NearestUnitWithoutAPositionSaysSoAndOpensNoMap()
         {
-            await Ui.LogIn();
-            await OpenHealthRow("Presión arterial");
-            await Ui.WaitFor(() => Ui.Screen is PressureCalculationView);
-            TypeAndLeave("Systolic", "150");
-            TypeAndLeave("Diastolic", "95");
-            await Ui.WaitFor(() => Ui.Find<Button>(b => b.AutomationId == "GotoClinic").IsVisible);
-
-            Ui.Tap("Mostrar unidad cercana");
+            await TapNearestUnitWithHighPressure();
             await Ui.WaitFor(() => Ui.Printed.Contains("[toast] No está disponible tu ubicación"));
             Assert.DoesNotContain("[map]", Ui.Printed);
             Assert.DoesNotContain("Unidades", Ui.Printed);
