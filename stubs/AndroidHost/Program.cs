@@ -7,12 +7,23 @@
 //   tap Text      taps the button or toolbar item showing Text, or the view named Text
 //   row N         taps the N-th row (from 1) of the list on screen
 //   back          presses the back button
+// and others for what the system delivers:
+//   push id|title|body   a push message reaches the app's messaging service
+//   open notification    taps the last notification shown
+//   token T              the push service issues a new token T
+//   boot                 the phone has started again (the boot broadcast)
+//   sleep, resume        the app goes to the background and comes back
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Android.App;
+using Android.Content;
 using Android.Runtime;
+using Firebase.Iid;
+using Firebase.Messaging;
 using LanmeRix.Droid;
+using LanmeRix.Droid.Services.Firebase;
 using Xamarin.Forms;
 
 namespace LanmeRix.AndroidHost
@@ -22,13 +33,16 @@ namespace LanmeRix.AndroidHost
     /// </summary>
     public static class Program
     {
+        private static MainActivity _activity;
+
         /// <summary>
         /// Launches the app and acts on each line of standard input until it closes.
         /// </summary>
         public static void Main()
         {
             new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
-            new Instrumentation().CallActivityOnCreate(new MainActivity(), null);
+            _activity = new MainActivity();
+            new Instrumentation().CallActivityOnCreate(_activity, null);
 
             string line;
             while ((line = Console.In.ReadLine()) != null)
@@ -48,7 +62,31 @@ namespace LanmeRix.AndroidHost
         {
             var page = Forms.CurrentPage;
             var views = Descendants(page).ToList();
-            if (line == "back")
+            if (line.StartsWith("push "))
+            {
+                var parts = line.Substring(5).Split('|');
+                var data = new Dictionary<string, string> { ["id"] = parts[0], ["title"] = parts[1], ["body"] = parts[2] };
+                new MyFirebaseMessagingService().OnMessageReceived(new RemoteMessage(data, null));
+            }
+            else if (line == "open notification")
+            {
+                new Instrumentation().CallActivityOnNewIntent(_activity, NotificationManager.FromContext(_activity).LastContentIntent);
+            }
+            else if (line.StartsWith("token "))
+            {
+                FirebaseInstanceId.Instance.Token = line.Substring(6);
+                new MyFirebaseIIDService().OnTokenRefresh();
+            }
+            else if (line == "boot")
+            {
+                new BootReceiver().OnReceive(Android.App.Application.Context, new Intent(Intent.ActionBootCompleted));
+            }
+            else if (line == "sleep" || line == "resume")
+            {
+                var app = Xamarin.Forms.Application.Current;
+                (line == "sleep" ? (Action)app.SendSleep : app.SendResume)();
+            }
+            else if (line == "back")
             {
                 page.Navigation.PopAsync();
             }

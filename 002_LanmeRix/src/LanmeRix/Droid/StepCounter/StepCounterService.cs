@@ -27,6 +27,17 @@ namespace LanmeRix.Droid.StepCounter
         /// </summary>
         private long _lastReading = -1;
 
+        /// <summary>
+        /// Listens once for the service's life; later starts of the running service only keep it in
+        /// the foreground.
+        /// </summary>
+        public override void OnCreate()
+        {
+            base.OnCreate();
+            var sensorManager = (SensorManager)GetSystemService(SensorService);
+            sensorManager.RegisterListener(this, sensorManager.GetDefaultSensor(SensorType.StepCounter), SensorDelay.Normal);
+        }
+
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
             // Started in the foreground from API 26, so it must show its notification at once.
@@ -40,9 +51,6 @@ namespace LanmeRix.Droid.StepCounter
                 .SetContentText("Contando tus pasos del día")
                 .SetSmallIcon(Resource.Drawable.drasanix2019_logo_2x)
                 .Build());
-
-            var sensorManager = (SensorManager)GetSystemService(SensorService);
-            sensorManager.RegisterListener(this, sensorManager.GetDefaultSensor(SensorType.StepCounter), SensorDelay.Normal);
             return StartCommandResult.Sticky;
         }
 
