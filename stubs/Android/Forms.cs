@@ -1,7 +1,7 @@
 // Plain stand-in for Xamarin.Forms.Platform.Android (Forms.Init and SetFlags,
 // FormsAppCompatActivity, PageExtensions) and Xamarin.Essentials' Android-only Platform.Init.
 // Init does the platform's part for Forms without drawing (PlatformServices.cs, PagePlatform.cs)
-// and answers alerts and action sheets, printing "[alert] ..." and "[actionsheet] ...".
+// and answers alerts, printing "[alert] ...".
 using System;
 using System.Globalization;
 using System.Linq;
@@ -23,14 +23,8 @@ namespace Xamarin.Forms
         private static string[] _flags = new string[0];
         private static bool _subscribed;
 
-        /// <summary>Raised with the page on screen whenever it changes, after "[page] Type 'Title'" is printed.</summary>
-        public static event EventHandler<Page> PageShown;
-
         /// <summary>Gets or sets the next DisplayAlert's answer (once); else accept, or cancel if alone.</summary>
         public static bool? NextAlertAnswer { get; set; }
-
-        /// <summary>Gets or sets the next DisplayActionSheet's answer (once); else the first option.</summary>
-        public static string NextActionSheetAnswer { get; set; }
 
         /// <summary>Gets the page on screen (innermost current page of the top modal or main page).</summary>
         public static Page CurrentPage { get; private set; }
@@ -57,7 +51,6 @@ namespace Xamarin.Forms
             {
                 _subscribed = true;
                 MessagingCenter.Subscribe<Page, AlertArguments>(_subscriber, Page.AlertSignalName, OnAlert);
-                MessagingCenter.Subscribe<Page, ActionSheetArguments>(_subscriber, Page.ActionSheetSignalName, OnActionSheet);
             }
         }
 
@@ -67,7 +60,6 @@ namespace Xamarin.Forms
             {
                 CurrentPage = page;
                 StandIn.Print($"[page] {page.GetType().FullName} '{page.Title}'");
-                PageShown?.Invoke(null, page);
             }
         }
 
@@ -77,16 +69,6 @@ namespace Xamarin.Forms
             NextAlertAnswer = null;
             var buttons = args.Accept == null ? args.Cancel : args.Accept + "/" + args.Cancel;
             StandIn.Print($"[alert] {args.Title}: {args.Message} [{buttons}] -> {(answer ? args.Accept ?? args.Cancel : args.Cancel)}");
-            args.SetResult(answer);
-        }
-
-        private static void OnActionSheet(Page sender, ActionSheetArguments args)
-        {
-            var buttons = args.Buttons?.ToArray() ?? new string[0];
-            var answer = NextActionSheetAnswer ?? buttons.FirstOrDefault() ?? args.Destruction ?? args.Cancel;
-            NextActionSheetAnswer = null;
-            var options = new[] { args.Destruction }.Concat(buttons).Concat(new[] { args.Cancel }).Where(o => o != null);
-            StandIn.Print($"[actionsheet] {args.Title} [{string.Join("/", options)}] -> {answer}");
             args.SetResult(answer);
         }
     }

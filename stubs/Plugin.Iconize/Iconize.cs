@@ -1,7 +1,6 @@
-// Stand-in for Plugin.Iconize, which no registry here serves: the icon fonts are registered by
-// name and IconImage is an Image that carries its icon key and colour; no glyph is drawn, since
-// no renderer runs here.
-using System.Collections.Generic;
+// Stand-in for Plugin.Iconize, which no registry here serves: IconImage is an Image that carries
+// its icon key and colour, and the icon fonts are accepted; no glyph is drawn, since no renderer
+// runs here.
 using Xamarin.Forms;
 
 namespace Plugin.Iconize
@@ -11,23 +10,14 @@ namespace Plugin.Iconize
     /// </summary>
     public interface IIconModule
     {
-        /// <summary>
-        /// Gets the font file of the icons.
-        /// </summary>
-        string FontPath { get; }
     }
 
     /// <summary>
-    /// The registered icon fonts.
+    /// The icon fonts; no glyph is drawn here, so registering one keeps nothing.
     /// </summary>
     public static class Iconize
     {
         private static readonly IconModules Registered = new IconModules();
-
-        /// <summary>
-        /// Gets the registered modules.
-        /// </summary>
-        public static IList<IIconModule> Modules => Registered.Modules;
 
         /// <summary>
         /// Registers an icon font; further fonts can be chained.
@@ -35,23 +25,11 @@ namespace Plugin.Iconize
         public static IconModules With(IIconModule module) => Registered.With(module);
 
         /// <summary>
-        /// Gives Iconize the toolbar and tab layouts of the Android activity.
+        /// Gives Iconize the toolbar and tab layouts of the Android activity; none are drawn here.
         /// </summary>
         public static void Init(int toolbarResourceId, int tabLayoutResourceId)
         {
-            ToolbarResourceId = toolbarResourceId;
-            TabLayoutResourceId = tabLayoutResourceId;
         }
-
-        /// <summary>
-        /// Gets the toolbar layout given to <see cref="Init"/>.
-        /// </summary>
-        public static int ToolbarResourceId { get; private set; }
-
-        /// <summary>
-        /// Gets the tab layout given to <see cref="Init"/>.
-        /// </summary>
-        public static int TabLayoutResourceId { get; private set; }
     }
 
     /// <summary>
@@ -59,20 +37,10 @@ namespace Plugin.Iconize
     /// </summary>
     public sealed class IconModules
     {
-        internal List<IIconModule> Modules { get; } = new List<IIconModule>();
-
         /// <summary>
-        /// Registers an icon font once.
+        /// Registers an icon font.
         /// </summary>
-        public IconModules With(IIconModule module)
-        {
-            if (!Modules.Exists(m => m.GetType() == module.GetType()))
-            {
-                Modules.Add(module);
-            }
-
-            return this;
-        }
+        public IconModules With(IIconModule module) => this;
     }
 
     /// <summary>
@@ -117,8 +85,6 @@ namespace Plugin.Iconize.Fonts
     /// </summary>
     public class FontAwesomeSolidModule : IIconModule
     {
-        /// <inheritdoc/>
-        public string FontPath => "iconize-fontawesome-solid.ttf";
     }
 
     /// <summary>
@@ -126,8 +92,6 @@ namespace Plugin.Iconize.Fonts
     /// </summary>
     public class FontAwesomeRegularModule : IIconModule
     {
-        /// <inheritdoc/>
-        public string FontPath => "iconize-fontawesome-regular.ttf";
     }
 
     /// <summary>
@@ -135,7 +99,5 @@ namespace Plugin.Iconize.Fonts
     /// </summary>
     public class FontAwesomeBrandsModule : IIconModule
     {
-        /// <inheritdoc/>
-        public string FontPath => "iconize-fontawesome-brands.ttf";
     }
 }
