@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Firebase.Messaging;
 using LanmeRix.Database.Tables;
 using LanmeRix.Droid.Services.Firebase;
+using LanmeRix.Services.Badge;
 using LanmeRix.ViewModels.MainMenu.Notifications;
 using LanmeRix.Views.MainMenu.Notifications;
 using Xamarin.Forms;
@@ -16,7 +17,7 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task InboxListsThePushesNewestFirstAndTheBadgeCountsTheUnreadOnes()
         {
-            var home = await Ui.LogIn();
+            var home = await LogIn();
             foreach (var title in new[] { "Primera", "Segunda", "Tercera" })
             {
                 Push(new Dictionary<string, string> { ["id"] = "7", ["title"] = title, ["body"] = "Aviso " + title }, null);
@@ -38,7 +39,7 @@ namespace LanmeRix.Tests
         [Fact]
         public async Task PushWithoutDataUsesItsNotificationBlockAndMarkingAllReadClearsTheBadge()
         {
-            var home = await Ui.LogIn();
+            var home = await LogIn();
             Push(null, new RemoteMessage.Notification("3", "Campaña", "Vacunación gratuita", null));
             Assert.Equal("Notificaciones (1)", home.ToolbarItems[0].Text);
 
@@ -51,6 +52,20 @@ namespace LanmeRix.Tests
 
             await home.Navigation.PopAsync();
             await Ui.WaitFor(() => Ui.Screen == home && home.ToolbarItems[0].Text == "Notificaciones");
+        }
+
+        /// <summary>
+        /// Logs in and waits until the home page has set the badge from this launch's database, half
+        /// a second after it appears. Until then the counter may hold what an earlier launch in this
+        /// test process left, or get it from that launch's own home page; a phone's new process
+        /// starts at 0.
+        /// </summary>
+        private static async Task<Page> LogIn()
+        {
+            var home = await Ui.LogIn();
+            await Task.Delay(600);
+            await Ui.WaitFor(() => DependencyService.Get<IBadgeService>().GetBadgeCounter() == 0);
+            return home;
         }
 
         private static void Push(IDictionary<string, string> data, RemoteMessage.Notification notification) =>
