@@ -2,7 +2,8 @@
 // renderers, without drawing. Every page shown gets IsPlatformEnabled; pages get SendAppearing /
 // SendDisappearing when the main page changes, on NavigationPage push and pop, on modal push and
 // pop (this is the application's modal navigation, as the Android Platform is), when a flyout's
-// Detail or a tabbed page's current page changes; ScrollView.ScrollToAsync completes at once.
+// Detail or a tabbed page's current page changes; ScrollView.ScrollToAsync completes at once;
+// inputs and pickers take focus when asked (Focus, Unfocus), one at a time.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -18,6 +19,7 @@ namespace Xamarin.Forms.Platform.Android
         private static readonly ConditionalWeakTable<Element, object> _hooked = new ConditionalWeakTable<Element, object>();
         private readonly Application _app;
         private readonly List<Page> _modals = new List<Page>();
+        private static VisualElement _focused;
 
         private PagePlatform(Application app)
         {
@@ -126,19 +128,37 @@ namespace Xamarin.Forms.Platform.Android
                 page.ChildAdded += (s, e) => Enable(e.Element as Page);
                 page.PropertyChanging += OnPagePropertyChanging;
                 page.PropertyChanged += OnPagePropertyChanged;
-                page.DescendantAdded += (s, e) => HookScroll(e.Element as ScrollView);
-                page.Descendants().OfType<ScrollView>().ToList().ForEach(HookScroll);
+                page.DescendantAdded += (s, e) => Hook(e.Element);
+                page.Descendants().ToList().ForEach(Hook);
             }
 
             page.LogicalChildren.OfType<Page>().ToList().ForEach(Enable);
         }
 
-        private static void HookScroll(ScrollView scroll)
+        private static void Hook(Element element)
         {
-            if (scroll != null && _hooked.TryAdd(scroll, null))
+            if (element is ScrollView scroll && _hooked.TryAdd(scroll, null))
             {
                 scroll.ScrollToRequested += (s, e) => scroll.SendScrollFinished();
             }
+            else if ((element is InputView || element is Picker) && _hooked.TryAdd(element, null))
+            {
+                ((VisualElement)element).FocusChangeRequested += OnFocusChangeRequested;
+            }
+        }
+
+        // As the native view's focus change reaches Forms: the view that had focus loses it.
+        private static void OnFocusChangeRequested(object sender, VisualElement.FocusRequestArgs e)
+        {
+            var element = (VisualElement)sender;
+            if (e.Focus && _focused != null && _focused != element)
+            {
+                ((IElementController)_focused).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            }
+
+            _focused = e.Focus ? element : _focused == element ? null : _focused;
+            ((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, e.Focus);
+            e.Result = true;
         }
 
         private static void OnPagePropertyChanging(object sender, PropertyChangingEventArgs e)

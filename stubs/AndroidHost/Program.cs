@@ -2,10 +2,19 @@
 // and calls OnCreate, then creates MainActivity and calls OnCreate as a launcher tap does. The
 // Android stand-in prints the page on screen and every later page change, alert, toast and
 // notification; the host keeps the app running until its standard input closes. Lines read
-// meanwhile stand for the user's fingers on the page on screen:
-//   Name=value    types value into the field bound to Name
-//   tap Text      taps the button or toolbar item showing Text, or the view named Text
+// meanwhile stand for the user's fingers on the page on screen, each through the control:
+//   show          prints what the page on screen shows (title, tabs, toolbar, each visible
+//                 label, field, button, switch, picker, image and the rows of its lists)
+//   Name=value    types value into the field bound to (or named) Name: it takes the focus, gets
+//                 the text and loses the focus; a slider slides to value
+//   tap Text      taps the button, toolbar item, radio button, switch, check box, image button
+//                 or tappable view showing or named Text, rows' buttons included; tap Text#N
+//                 taps the N-th of them
+//   choose Text   chooses the item showing Text in a picker or a collection on screen
+//   tab Title     chooses the tab with this title
 //   row N         taps the N-th row (from 1) of the list on screen
+//   menu          opens the side menu and prints it; menu Title taps its row with this title
+//   answer no     the next alert is answered No (cancel); answer yes, Yes; else it is accepted
 //   back          presses the back button
 // and others for what the system delivers:
 //   push id|title|body   a push message reaches the app's messaging service
@@ -15,8 +24,10 @@
 //   sleep, resume        the app goes to the background and comes back
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using Android.App;
 using Android.Content;
 using Android.Runtime;
@@ -33,6 +44,7 @@ namespace LanmeRix.AndroidHost
     /// </summary>
     public static class Program
     {
+        private static readonly MethodInfo _getContext = typeof(BindableObject).GetMethod("GetContext", BindingFlags.NonPublic | BindingFlags.Instance);
         private static MainActivity _activity;
 
         /// <summary>
@@ -61,7 +73,6 @@ namespace LanmeRix.AndroidHost
         private static void Act(string line)
         {
             var page = Forms.CurrentPage;
-            var views = Descendants(page).ToList();
             if (line.StartsWith("push "))
             {
                 var parts = line.Substring(5).Split('|');
@@ -90,40 +101,249 @@ namespace LanmeRix.AndroidHost
             {
                 page.Navigation.PopAsync();
             }
+            else if (line == "show")
+            {
+                Show(page);
+            }
+            else if (line.StartsWith("menu"))
+            {
+                var flyout = (FlyoutPage)Xamarin.Forms.Application.Current.MainPage;
+                flyout.IsPresented = true;
+                if (line == "menu")
+                {
+                    Show(flyout.Flyout);
+                    return;
+                }
+
+                var list = OnScreen(flyout.Flyout).OfType<ListView>().First();
+                var (group, index, cell) = Rows(list).First(r => Describe(r.Cell).Contains(line.Substring(5)));
+                list.NotifyRowTapped(group, index, cell);
+            }
+            else if (line.StartsWith("tab "))
+            {
+                var tabs = (TabbedPage)page.Parent;
+                tabs.CurrentPage = tabs.Children.First(t => t.Title == line.Substring(4));
+            }
+            else if (line.StartsWith("answer "))
+            {
+                Forms.NextAlertAnswer = line == "answer yes";
+            }
+            else if (line.StartsWith("choose "))
+            {
+                Choose(page, line.Substring(7));
+            }
             else if (line.StartsWith("row "))
             {
-                var list = views.OfType<ListView>().First(l => l.IsVisible);
-                var item = list.ItemsSource.Cast<object>().ElementAt(int.Parse(line.Substring(4)) - 1);
-                list.NotifyRowTapped(0, list.ItemsSource.Cast<object>().ToList().IndexOf(item), null);
+                var list = OnScreen(page).OfType<ListView>().FirstOrDefault() ?? throw new InvalidOperationException("No list on screen");
+                var (group, index, cell) = Rows(list).ElementAt(int.Parse(line.Substring(4)) - 1);
+                list.NotifyRowTapped(group, index, cell);
             }
             else if (line.StartsWith("tap "))
             {
-                var text = line.Substring(4);
-                var button = views.OfType<Button>().FirstOrDefault(b => b.Text == text);
-                var toolbarItem = page.ToolbarItems.FirstOrDefault(t => t.Text == text);
-                if (button != null)
-                {
-                    ((IButtonController)button).SendClicked();
-                }
-                else if (toolbarItem != null)
-                {
-                    ((IMenuItemController)toolbarItem).Activate();
-                }
-                else
-                {
-                    var view = views.OfType<View>().First(v => v.StyleId == text || v.AutomationId == text);
-                    view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view);
-                }
+                var match = Regex.Match(line.Substring(4), "^(.*?)(?:#([0-9]+))?$");
+                var text = match.Groups[1].Value;
+                var tappable = page.ToolbarItems.Concat(Ancestors(page).SelectMany(p => p.ToolbarItems)).Concat(OnScreen(page))
+                    .Where(e => TapAction(e) != null && (e as VisualElement)?.IsEnabled != false && Names(e).Contains(text));
+                var target = tappable.ElementAtOrDefault(match.Groups[2].Success ? int.Parse(match.Groups[2].Value) - 1 : 0);
+                TapAction(target ?? throw new InvalidOperationException("Nothing on screen to tap shows " + line.Substring(4)))();
             }
             else if (line.Contains('='))
             {
                 var name = line.Substring(0, line.IndexOf('='));
-                var property = TypeDescriptor.GetProperties(page.BindingContext)[name];
-                property.SetValue(page.BindingContext, property.Converter.ConvertFromInvariantString(line.Substring(name.Length + 1)));
+                var value = line.Substring(name.Length + 1);
+                var field = OnScreen(page).OfType<VisualElement>().FirstOrDefault(v => (v is InputView || v is Slider) && Names(v).Contains(name))
+                    ?? throw new InvalidOperationException("No field on screen is bound to or named " + name);
+                if (field is InputView input)
+                {
+                    input.Focus();
+                    input.Text = value;
+                    input.Unfocus();
+                }
+                else
+                {
+                    ((IElementController)field).SetValueFromRenderer(Slider.ValueProperty, double.Parse(value, CultureInfo.InvariantCulture));
+                }
             }
         }
 
-        private static System.Collections.Generic.IEnumerable<Element> Descendants(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
+        /// <summary>Chooses an item in the picker's dialog (the picker has the focus meanwhile), or taps it in a collection.</summary>
+        private static void Choose(Page page, string text)
+        {
+            foreach (var element in OnScreen(page).Where(e => (e as VisualElement)?.IsEnabled == true))
+            {
+                if (element is Picker picker && picker.Items.Select(Plain).Contains(text))
+                {
+                    picker.Focus();
+                    ((IElementController)picker).SetValueFromRenderer(Picker.SelectedIndexProperty, picker.Items.Select(Plain).ToList().IndexOf(text));
+                    picker.Unfocus();
+                    return;
+                }
+
+                var item = (element as SelectableItemsView)?.ItemsSource?.Cast<object>().FirstOrDefault(i => ItemLines((ItemsView)element, i).Contains(text));
+                if (item != null)
+                {
+                    ((SelectableItemsView)element).SelectedItem = item;
+                    return;
+                }
+            }
+
+            throw new InvalidOperationException("Nothing on screen to choose shows " + text);
+        }
+
+        /// <summary>What a finger's tap on the element does, or null when a tap does nothing.</summary>
+        private static Action TapAction(Element element)
+        {
+            var recognizer = element as View;
+            while (recognizer != null && !recognizer.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+            {
+                recognizer = recognizer.Parent as View;
+            }
+
+            return element switch
+            {
+                ToolbarItem item => ((IMenuItemController)item).Activate,
+                RadioButton radio => () => radio.IsChecked = true,
+                Switch toggle => () => toggle.IsToggled = !toggle.IsToggled,
+                CheckBox check => () => check.IsChecked = !check.IsChecked,
+                IButtonController button => button.SendClicked,
+                _ when recognizer != null => () => recognizer.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(recognizer),
+                _ => null,
+            };
+        }
+
+        /// <summary>Prints what the page shows, as the phone would.</summary>
+        private static void Show(Page page)
+        {
+            var lines = new List<string> { $"[screen] '{page.Title}'" };
+            if (page.Parent is TabbedPage tabs)
+            {
+                lines.Add("  tabs: " + string.Join(" | ", tabs.Children.Select(t => t == tabs.CurrentPage ? $"[{t.Title}]" : t.Title)));
+            }
+
+            var toolbar = Ancestors(page).Reverse().Append(page).SelectMany(p => p.ToolbarItems).Select(t => t.Text).ToList();
+            if (toolbar.Count > 0)
+            {
+                lines.Add("  toolbar: " + string.Join(" | ", toolbar));
+            }
+
+            lines.AddRange(Describe(page).Select(l => "  " + l));
+            Console.WriteLine(string.Join(Environment.NewLine, lines));
+        }
+
+        /// <summary>The lines a visible element and what it holds show, in the order of the page.</summary>
+        private static IEnumerable<string> Describe(Element element)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+            {
+                return Enumerable.Empty<string>();
+            }
+
+            string text = element switch
+            {
+                Label label => label.FormattedText?.ToString() ?? label.Text ?? string.Empty,
+                Entry entry when entry.IsPassword && !string.IsNullOrEmpty(entry.Text) => $"{Name(entry)}: {new string('•', entry.Text.Length)}",
+                InputView input => $"{Name(input)}: {(string.IsNullOrEmpty(input.Text) ? $"({input.Placeholder})" : input.Text)}",
+                Button button => $"[{button.Text}]",
+                ImageButton button => $"[{Name(button)}]",
+                RadioButton radio => $"({(radio.IsChecked ? "•" : " ")}) {radio.Content}",
+                Switch toggle => $"{Name(toggle)}: {(toggle.IsToggled ? "[x]" : "[ ]")}",
+                CheckBox check => $"{Name(check)}: {(check.IsChecked ? "[x]" : "[ ]")}",
+                Picker picker => $"{Name(picker)}: {(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : $"({picker.Title})")} {{{string.Join(" | ", picker.Items)}}}",
+                Slider slider => $"{Name(slider)}: {slider.Value}",
+                Image image => image.Source == null ? string.Empty : $"[image {Name(image)}]",
+                ActivityIndicator indicator => indicator.IsRunning ? "(cargando)" : string.Empty,
+                TextCell cell => string.Join(" | ", new[] { cell.Text, cell.Detail }.Where(t => !string.IsNullOrEmpty(t))),
+                _ => null,
+            };
+            if (text != null)
+            {
+                return text.Length == 0 ? Enumerable.Empty<string>() : new[] { Plain(text.Replace("\r", string.Empty).Replace("\n", " / ")) };
+            }
+
+            if (element is ListView list)
+            {
+                var controller = (IListViewController)list;
+                var headers = list.IsGroupingEnabled ? ((ITemplatedItemsView<Cell>)list).TemplatedItems : null;
+                var rows = Rows(list).SelectMany((r, i) => (r.Index == 0 && headers != null ? Describe(headers.GetGroup(r.Group).HeaderContent) : Enumerable.Empty<string>())
+                    .Append($"row {i + 1}: {string.Join(" | ", Describe(r.Cell))}"));
+                return Describe(controller.HeaderElement).Concat(rows).Concat(Describe(controller.FooterElement));
+            }
+
+            if (element is ItemsView items)
+            {
+                return (items.ItemsSource?.Cast<object>() ?? Enumerable.Empty<object>())
+                    .Select(i => $"{((items as SelectableItemsView)?.SelectedItem == i ? "[x] " : string.Empty)}item: {string.Join(" | ", ItemLines(items, i))}");
+            }
+
+            return (element as ViewCell)?.View is View view ? Describe(view) : ((IElementController)element)?.LogicalChildren.SelectMany(Describe) ?? Enumerable.Empty<string>();
+        }
+
+        /// <summary>The lines an item of a collection shows, from the view its template makes.</summary>
+        private static List<string> ItemLines(ItemsView items, object item)
+        {
+            var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate;
+            if (template == null)
+            {
+                return new List<string> { item?.ToString() };
+            }
+
+            var content = template.CreateContent();
+            var view = content as View ?? (content as ViewCell)?.View;
+            view.BindingContext = item;
+            return Describe(view).ToList();
+        }
+
+        /// <summary>The rows of a list, by group (0 when the list has none), as its cells show them.</summary>
+        private static IEnumerable<(int Group, int Index, Cell Cell)> Rows(ListView list)
+        {
+            var templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            var groups = list.IsGroupingEnabled ? Enumerable.Range(0, templated.Count).Select(g => templated.GetGroup(g)) : new[] { templated };
+            return groups.SelectMany((cells, g) => Enumerable.Range(0, cells.Count).Select(i => (g, i, cells[i])));
+        }
+
+        /// <summary>The names by which a finger finds an element: what it shows, its name, the property its value is bound to.</summary>
+        private static List<string> Names(Element element)
+        {
+            var shown = element switch
+            {
+                Button button => button.Text,
+                Label label => label.Text,
+                RadioButton radio => radio.Content?.ToString(),
+                ToolbarItem item => Regex.Replace(item.Text ?? string.Empty, @" \([0-9]+\)$", string.Empty),
+                _ => null,
+            };
+            return new[] { shown, element.AutomationId, element.StyleId, (element as VisualElement) == null ? null : Name((VisualElement)element) }.Where(n => n != null).Select(Plain).ToList();
+        }
+
+        // Text as typed: the spaces a culture writes (such as in "a. m.") become plain ones.
+        private static string Plain(string text) => Regex.Replace(text, @"\s", " ").Trim();
+
+        /// <summary>The name a control shows in "show": the property its value is bound to, its name, or its image.</summary>
+        private static string Name(VisualElement element)
+        {
+            var bound = new[] { InputView.TextProperty, Slider.ValueProperty, Switch.IsToggledProperty, CheckBox.IsCheckedProperty, Picker.SelectedItemProperty, Picker.SelectedIndexProperty, Picker.ItemsSourceProperty, Image.SourceProperty, ImageButton.SourceProperty }
+                .Select(p => _getContext.Invoke(element, new object[] { p }))
+                .Select(context => (context?.GetType().GetField("Binding").GetValue(context) as Binding)?.Path)
+                .FirstOrDefault(p => !string.IsNullOrEmpty(p) && p != ".");
+            var image = ((element as Image)?.Source ?? (element as ImageButton)?.Source) as FileImageSource;
+            return bound ?? element.AutomationId ?? element.StyleId ?? image?.File ?? element.GetType().Name;
+        }
+
+        private static IEnumerable<Page> Ancestors(Element element) => element.Parent == null ? Enumerable.Empty<Page>() : Ancestors(element.Parent).Prepend(element.Parent as Page).Where(p => p != null);
+
+        // The visible elements of a page in its order, the views of its lists' rows included (a radio
+        // button's template is the button).
+        private static IEnumerable<Element> OnScreen(Element element)
+        {
+            if (element == null || (element is VisualElement visual && !visual.IsVisible))
+            {
+                return Enumerable.Empty<Element>();
+            }
+
+            var children = element is ListView list
+                ? new[] { ((IListViewController)list).HeaderElement }.Concat(Rows(list).Select(r => (r.Cell as ViewCell)?.View)).Append(((IListViewController)list).FooterElement)
+                : element is RadioButton ? Enumerable.Empty<Element>() : ((IElementController)element).LogicalChildren;
+            return new[] { element }.Concat(children.SelectMany(OnScreen));
+        }
     }
 }

@@ -252,13 +252,13 @@ namespace LanmeRix.Tests
             await Ui.TapRow<MenuRow>(r => r.Title == title);
         }
 
-        /// <summary>Types into the entry with this AutomationId and leaves it, as the platform reports its focus.</summary>
+        /// <summary>Types into the entry with this AutomationId and leaves it: it takes the focus, gets the text and loses the focus.</summary>
         private static void TypeAndLeave(string automationId, string text) => Ui.OnMainThread(() =>
         {
             var entry = Ui.Find<Entry>(e => e.AutomationId == automationId);
-            ((IElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            entry.Focus();
             entry.Text = text;
-            ((IElementController)entry).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            entry.Unfocus();
         });
 
         /// <summary>Taps the tab of the tabbed page on screen that shows a page of this type.</summary>
