@@ -3,8 +3,9 @@
 // Android stand-in prints the page on screen and every later page change, alert, toast and
 // notification; the host keeps the app running until its standard input closes. Lines read
 // meanwhile stand for the user's fingers on the page on screen, each through the control:
-//   show          prints what the page on screen shows (title, tabs, toolbar, each visible
-//                 label, field, button, switch, picker, image and the rows of its lists)
+//   show          prints what the page on screen shows (title and background colour, tabs,
+//                 toolbar, each visible label, field, button, switch, picker, image and the
+//                 rows of its lists)
 //   Name=value    types value into the field bound to (or named) Name: it takes the focus, gets
 //                 the text and loses the focus; a slider slides to value
 //   tap Text      taps the button, toolbar item, radio button, switch, check box, image button
@@ -214,7 +215,7 @@ namespace LanmeRix.AndroidHost
         /// <summary>Prints what the page shows, as the phone would.</summary>
         private static void Show(Page page)
         {
-            var lines = new List<string> { $"[screen] '{page.Title}'" };
+            var lines = new List<string> { $"[screen] '{page.Title}' on {page.BackgroundColor.ToHex()}" };
             if (page.Parent is TabbedPage tabs)
             {
                 lines.Add("  tabs: " + string.Join(" | ", tabs.Children.Select(t => t == tabs.CurrentPage ? $"[{t.Title}]" : t.Title)));
