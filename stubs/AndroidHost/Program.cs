@@ -27,6 +27,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Android.App;
@@ -241,6 +242,7 @@ namespace LanmeRix.AndroidHost
 
             string text = element switch
             {
+                Label label when label.TextType == TextType.Html => WebUtility.HtmlDecode(Regex.Replace(label.Text ?? string.Empty, "<[^>]*>", " ")),
                 Label label => label.FormattedText?.ToString() ?? label.Text ?? string.Empty,
                 Entry entry when entry.IsPassword && !string.IsNullOrEmpty(entry.Text) => $"{Name(entry)}: {new string('•', entry.Text.Length)}",
                 InputView input => $"{Name(input)}: {(string.IsNullOrEmpty(input.Text) ? $"({input.Placeholder})" : input.Text)}",
