@@ -173,10 +173,12 @@ namespace LanmeRix.AndroidHost
         {
             foreach (var element in OnScreen(page).Where(e => (e as VisualElement)?.IsEnabled == true))
             {
-                if (element is Picker picker && picker.Items.Select(Plain).Contains(text))
+                var index = (element as Picker)?.Items.Select(Plain).ToList().IndexOf(text) ?? -1;
+                if (index >= 0)
                 {
+                    var picker = (Picker)element;
                     picker.Focus();
-                    ((IElementController)picker).SetValueFromRenderer(Picker.SelectedIndexProperty, picker.Items.Select(Plain).ToList().IndexOf(text));
+                    ((IElementController)picker).SetValueFromRenderer(Picker.SelectedIndexProperty, index);
                     picker.Unfocus();
                     return;
                 }
