@@ -31,6 +31,22 @@ namespace LanmeRix.Tests
         }
 
         [Fact]
+        public void LaunchOnAndroid10AsksForThePermissions()
+        {
+            Android.OS.Build.VERSION.SdkInt = (Android.OS.BuildVersionCodes)29;
+            try
+            {
+                TestData.Launch();
+            }
+            finally
+            {
+                Android.OS.Build.VERSION.SdkInt = Android.OS.BuildVersionCodes.Tiramisu;
+            }
+
+            Assert.Contains("[permissions] android.permission.FOREGROUND_SERVICE, android.permission.ACCESS_COARSE_LOCATION", Ui.Printed);
+        }
+
+        [Fact]
         public void EveryAndroidServiceResolves()
         {
             TestData.Launch();

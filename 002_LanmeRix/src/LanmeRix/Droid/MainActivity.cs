@@ -238,11 +238,16 @@ namespace LanmeRix.Droid
                     // Decodes the picked image and scales it to exactly 220x220 regardless of
                     // aspect ratio, then returns it as Base64 JPEG.
                     Android.Net.Uri uri = intent.Data;
-                    Stream stream = ContentResolver.OpenInputStream(uri);
-                    // DecodeStream returns null for unreadable data, which makes
-                    // CreateScaledBitmap throw.
+                    using Stream stream = ContentResolver.OpenInputStream(uri);
+                    // DecodeStream returns null for unreadable data, which completes the pick
+                    // with no image, as a cancelled one.
                     using (Bitmap bitmap = BitmapFactory.DecodeStream(stream))
                     {
+                        if (bitmap == null)
+                        {
+                            PickImageTaskCompletionSource.SetResult(null);
+                            return;
+                        }
                         int newWidth = 220;
                         int newHeight = 220;
                         using (Bitmap resizedBitmap = Bitmap.CreateScaledBitmap(bitmap, newWidth, newHeight, false))
@@ -291,8 +296,8 @@ namespace LanmeRix.Droid
         private void GetPermissions()
         {
 
-            // The request at the end runs only on API 30 and higher, whatever the rationale
-            // dialogs do.
+            // The rationale dialogs are shown only on API 30 and higher; the request at the end
+            // runs on every level this is called for, whatever the dialogs do.
             if ((int)Build.VERSION.SdkInt >= 30)
             {
                 CheckSelfPermission(Manifest.Permission.ActivityRecognition);
@@ -339,11 +344,10 @@ namespace LanmeRix.Droid
 
                     }
                 }
-                // Issued immediately even while a rationale dialog is shown, so the system prompt
-                // and the dialog can both appear.
-                RequestPermissions(PermissionsAPP, RequestLocationId);
-
             }
+            // Issued immediately even while a rationale dialog is shown, so the system prompt
+            // and the dialog can both appear.
+            RequestPermissions(PermissionsAPP, RequestLocationId);
         }
 
 

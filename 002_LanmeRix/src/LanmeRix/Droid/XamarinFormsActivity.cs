@@ -47,7 +47,7 @@ namespace LanmeRix.Droid
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(R.Layout.frame_toolbar_layout); // This is Layout which has frame_layout_main and Toolbar widgets
+            SetContentView(_containerLayoutId); // This is Layout which has frame_layout_main and Toolbar widgets
             Toolbar = FindViewById<Toolbar>(R.Id.toolbar);
             // Toolbar setup is skipped when the layout lacks a toolbar or it is detached.
             if (Toolbar?.Parent != null)

@@ -40,11 +40,10 @@ namespace LanmeRix.Droid.Services.Calendar
 
             var activity = CrossCurrentActivity.Current.Activity;
 
-            // Android 13 replaced the int-flag overload with ResolveInfoFlags. Below it, flag 0
-            // does not include MatchDefaultOnly, so a handler could be listed that StartActivity
-            // will not launch.
+            // Android 13 replaced the int-flag overload with ResolveInfoFlags. Both ask for
+            // MatchDefaultOnly, so only a handler that StartActivity will launch is listed.
             var resolvedActivities = Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Tiramisu ?
-                activity.PackageManager.QueryIntentActivities(intent, 0) :
+                activity.PackageManager.QueryIntentActivities(intent, Android.Content.PM.PackageInfoFlags.MatchDefaultOnly) :
                 activity.PackageManager.QueryIntentActivities(intent, Android.Content.PM.PackageManager.ResolveInfoFlags.Of((long)Android.Content.PM.PackageInfoFlags.MatchDefaultOnly));
 
             // Checking first avoids an ActivityNotFoundException when no calendar app is
@@ -87,7 +86,7 @@ namespace LanmeRix.Droid.Services.Calendar
             var activity = CrossCurrentActivity.Current.Activity;
 
             var resolvedActivities = Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.Tiramisu ?
-                activity.PackageManager.QueryIntentActivities(intent, 0) :
+                activity.PackageManager.QueryIntentActivities(intent, Android.Content.PM.PackageInfoFlags.MatchDefaultOnly) :
                 activity.PackageManager.QueryIntentActivities(intent, Android.Content.PM.PackageManager.ResolveInfoFlags.Of((long)Android.Content.PM.PackageInfoFlags.MatchDefaultOnly));
 
             if (resolvedActivities.Count > 0)

@@ -51,7 +51,7 @@ namespace LanmeRix.Droid.Services.Firebase
                     if (message.Data.ContainsKey("action")) action = message.Data["action"];
 
                     ShowNotification(id, title, body, action);
-                    SaveNotification(title, body, action);
+                    SaveNotification(title, body, action, imageUrl);
                 }
                 else if (notification != null)
                 {
@@ -61,7 +61,7 @@ namespace LanmeRix.Droid.Services.Firebase
                     action = notification.ClickAction ?? "";
 
                     ShowNotification(id, title, body, action);
-                    SaveNotification(title, body, action);
+                    SaveNotification(title, body, action, imageUrl);
                 }
 
                 // The counter grows by one for every message received, even when nothing was
@@ -159,7 +159,7 @@ namespace LanmeRix.Droid.Services.Firebase
             }
         }
 
-        private void SaveNotification(string title, string description, string action)
+        private void SaveNotification(string title, string description, string action, string imageUrl)
         {
             // The service can run without the app UI having started, so the container may still be
             // missing.
@@ -173,7 +173,7 @@ namespace LanmeRix.Droid.Services.Firebase
             {
                 Title = title,
                 Description = description,
-                ImageUrl = "",
+                ImageUrl = imageUrl,
                 ActionUrl = action,
                 Status = (short)Database.Tables.Notification.NotificationStatus.Unread,
                 DateTimeTicks = System.DateTime.Now.Ticks
