@@ -138,6 +138,9 @@ namespace LanmeRix.Tests
             Ui.Tap("Recuperar");
             await Ui.WaitFor(() => recover.AreViewsEnabled && !string.IsNullOrEmpty(recover.ErrorText));
             Assert.Equal(("El número de serie no corresponde a la credencial del afiliado.", typeof(RecoverPasswordView)), (recover.ErrorText, Ui.Screen.GetType()));
+            recover.SerialNumber = "55001x";
+            Ui.Tap("Recuperar");
+            await Ui.WaitFor(() => recover.AreViewsEnabled && recover.ErrorText == "Debes ingresar el número de serie y/o el correo electrónico.");
 
             Ui.TapView(Ui.Find<Label>(l => l.AutomationId == "LoginLink"));
             Ui.Tap("Solicitar correo de activación");

@@ -41,6 +41,7 @@ namespace LanmeRix.Tests
             Ui.TapCard(next, 0, "Crear Recordatorio");
             Assert.Contains("[intent] android.intent.action.INSERT content://com.android.calendar/events title=Recordatorio de cita médica para María López García, "
                 + $"description=María López García tienes una cita a las {new DateTime(first.FechaCita.Value):HH:mm} en Clínica Hospital Mexicali con {first.NombreMedico}", Ui.Printed);
+            Assert.Contains($"dtstart={new DateTimeOffset(new DateTime(first.FechaCita.Value).AddHours(-1)).ToUnixTimeMilliseconds()},", Ui.Printed);
 
             Ui.TapCard(next, 0, "Cancelar Cita");
             await Ui.WaitFor(() => vm.Cancelled?.Count == 2);

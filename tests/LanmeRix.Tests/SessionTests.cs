@@ -27,7 +27,7 @@ namespace LanmeRix.Tests
             var session = AppContainer.Container.Locate<ISessionService>();
             Assert.False(session.IsLoggedIn());
             Assert.Equal(("", "", "", "", ""), (session.GetName(), session.GetEmail(), session.GetImageData(), session.GetCredentialName(), session.GetMedicalUnitName()));
-            Assert.Equal(("100001", "Maria2024"), (session.GetAffiliationNumber(), session.GetPassword()));
+            Assert.Equal(("100001", ""), (session.GetAffiliationNumber(), session.GetPassword()));
             Assert.EndsWith("CredentialWidget: '', ''", Ui.Printed.Split('\n').Last(l => l.StartsWith("[widget]")).TrimEnd());
         }
 

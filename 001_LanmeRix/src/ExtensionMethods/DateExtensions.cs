@@ -37,9 +37,7 @@ namespace LanmeRix.ExtensionMethods
 
         public static long MillisSinceEpoch(this DateTime date)
         {
-            var compensation = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local);
-            compensation = compensation.AddHours(-8);
-            return (long)date.Subtract(compensation).TotalMilliseconds;
+            return new DateTimeOffset(date).ToUnixTimeMilliseconds();
         }
 
         public static string GetTimeString(this DateTime date)
@@ -56,7 +54,7 @@ namespace LanmeRix.ExtensionMethods
         public static string GetDateTimeLongString(int dayOfYear, int year, int hour, int minutes)
         {
             var date = new DateTime(year, 1, 1, hour, minutes, 0).AddDays(dayOfYear - 1);
-            return GetDateAsLongString(date);
+            return GetDateTimeLongString(date);
         }
 
         private static string GetDateAsText(DateTime date)

@@ -18,7 +18,7 @@ namespace LanmeRix.ExtensionMethods
                 var m = new MailAddress(email);
                 return true;
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
             {
                 return false;
             }

@@ -67,7 +67,7 @@ namespace LanmeRix.Database.Tables
         {
             get
             {
-                return DateTime.Now.GetDateAsShortString();
+                return new DateTime(Year, 1, 1).AddDays(DayOfYear - 1).GetDateAsShortString();
             }
         }
 

@@ -11,7 +11,7 @@ namespace LanmeRix.Services.Encrypter
         public static string Encrypt(string plainSourceStringToEncrypt, string passPhrase)
         {
             using var provider = GetProvider(Encoding.Default.GetBytes(passPhrase));
-            var sourceBytes = Encoding.ASCII.GetBytes(plainSourceStringToEncrypt);
+            var sourceBytes = Encoding.UTF8.GetBytes(plainSourceStringToEncrypt);
             var ict = provider.CreateEncryptor();
             var resultStream = new MemoryStream();
             var cs = new CryptoStream(resultStream, ict, CryptoStreamMode.Write);
@@ -103,7 +103,7 @@ namespace LanmeRix.Services.Encrypter
 
         private static ICryptoTransform __Get_AES128_Transform(string password, bool asDecryptor)
         {
-            var sha256 = new Sha256CryptoServiceProvider();
+            using var sha256 = new Sha256CryptoServiceProvider();
 
             var passwordBytes = Encoding.Unicode.GetBytes(password);
             Console.WriteLine("Encoding:" + passwordBytes?.ToString());
@@ -117,10 +117,11 @@ namespace LanmeRix.Services.Encrypter
 
             Console.WriteLine("iv: " + Convert.ToBase64String(iv));
 
+            using var aes = new AesCryptoServiceProvider();
             if (asDecryptor)
-                return new AesCryptoServiceProvider().CreateDecryptor(key, iv);
+                return aes.CreateDecryptor(key, iv);
 
-            return new AesCryptoServiceProvider().CreateEncryptor(key, iv);
+            return aes.CreateEncryptor(key, iv);
         }
 
         public static string AES128_Encrypt(string value, string password)

@@ -22,7 +22,8 @@ namespace LanmeRix.Services.Session
             {
                 _settings.AddOrUpdateValue("IsUserLoggedIn", true, "group.mx.gob.drasanix");
                 _settings.AddOrUpdateValue("AffiliateNumber", affiliateNumber, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("Password", password, "group.mx.gob.drasanix");
+                if (GetRememberCredentials())
+                    _settings.AddOrUpdateValue("Password", password, "group.mx.gob.drasanix");
                 _settings.AddOrUpdateValue("Group", session.Grupo, "group.mx.gob.drasanix");
                 _settings.AddOrUpdateValue("Name", $"{session.Nombre} {session.ApellidoPaterno} {session.ApellidoMaterno}", "group.mx.gob.drasanix");
                 _settings.AddOrUpdateValue("Email", session.Correo, "group.mx.gob.drasanix");
@@ -31,6 +32,7 @@ namespace LanmeRix.Services.Session
                 _settings.AddOrUpdateValue("Birthday", session.FechaNacimiento, "group.mx.gob.drasanix");
                 _settings.AddOrUpdateValue("Gender", session.Genero, "group.mx.gob.drasanix");
                 
+                _settings.AddOrUpdateValue("MedicalUnit", session.UnidadMedica, "group.mx.gob.drasanix");
                 _settings.AddOrUpdateValue("MedicalUnitName", session.NombreUnidadMedica, "group.mx.gob.drasanix");
             }
         }
@@ -297,6 +299,7 @@ namespace LanmeRix.Services.Session
                 _settings.Remove("CredentialName", "group.mx.gob.drasanix");
                 _settings.Remove("CredentialAffiliateNumber", "group.mx.gob.drasanix");
                 _settings.Remove("CredentialPicture", "group.mx.gob.drasanix");
+                _settings.Remove("MedicalUnit", "group.mx.gob.drasanix");
                 _settings.Remove("MedicalUnitName", "group.mx.gob.drasanix");
             }
         }

@@ -170,10 +170,9 @@ namespace LanmeRix.ViewModels.Authentication
             long serial = 0;
             if (IsStringEntryValid(SerialNumber))
             {
-                // Parsed without TryParse and no numeric check runs in IsDataValid, so a
-                // non-numeric or too-long serial (beyond long range) throws here instead of
-                // showing an error.
-                serial = long.Parse(SerialNumber);
+                // A non-numeric or too-long serial (beyond long range) leaves 0 too, so the server
+                // answers as for no serial.
+                long.TryParse(SerialNumber, out serial);
             }
 
             return new RecoverPasswordParams

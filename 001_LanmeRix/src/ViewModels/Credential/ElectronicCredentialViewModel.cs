@@ -95,6 +95,7 @@ namespace LanmeRix.ViewModels.Credential
         /// changes.
         /// </summary>
         private int _lastHour = DateTime.Now.Hour;
+        private int _lastTimer;
 
         public ElectronicCredentialViewModel(
             IBrightnessService brightnessService,
@@ -137,7 +138,9 @@ namespace LanmeRix.ViewModels.Credential
                 UpdateMedicalUnitName();
                 await Task.Run(() => CreateQRCode());
 
-                // Polls every 5 seconds. Returning false after OnDisappearing stops the timer.
+                // Polls every 5 seconds. Returning false after OnDisappearing, or once a later
+                // appearance has started its own timer, stops the timer.
+                var timer = ++_lastTimer;
                 Device.StartTimer(TimeSpan.FromMilliseconds(5000), () =>
                 {
                     var newHour = DateTime.Now.Hour;
@@ -146,7 +149,7 @@ namespace LanmeRix.ViewModels.Credential
                         _lastHour = newHour;
                         Task.Run(() => CreateQRCode());
                     }
-                    return RecreateQrCode;
+                    return RecreateQrCode && timer == _lastTimer;
                 });
             }
         }

@@ -28,6 +28,7 @@ namespace LanmeRix.ViewModels.YourHealthMenu
         private double _completePercentage;
         private bool _stepCounterAvailable;
         private bool _repeatStepCounter;
+        private int _lastTimer;
 
         public StepEntry StepEntry
         {
@@ -139,12 +140,14 @@ namespace LanmeRix.ViewModels.YourHealthMenu
             UpdateStepCounterUI();
 
             // Polls every 500 ms; returning false from the callback stops the timer, which
-            // OnDisappearing triggers by clearing RepeatStepCounter.
+            // OnDisappearing triggers by clearing RepeatStepCounter, and so does the timer of a
+            // later appearance.
+            var timer = ++_lastTimer;
             Device.StartTimer(TimeSpan.FromMilliseconds(500), () => {
 
                 UpdateStepCounterUI();
 
-                return RepeatStepCounter;
+                return RepeatStepCounter && timer == _lastTimer;
             });
         }
 

@@ -74,17 +74,15 @@ namespace LanmeRix.ViewModels.YourPrescription
             get => _items;
             set
             {
-                // The setter runs before the filtering below, so bindings are notified with the
-                // raw list even when it is then dropped.
                 SetValue(ref _items, value);
 
                 if (_items != null)
                 {
                     // An empty list, or one whose first item carries the Error flag, is replaced
-                    // by null; the backing field changes without notification.
+                    // by null, through the setter so that bindings drop the raw list too.
                     if (_items.Count == 0 || _items.First().Error)
                     {
-                        _items = null;
+                        Items = null;
                     }
                 }
 
@@ -138,7 +136,7 @@ namespace LanmeRix.ViewModels.YourPrescription
             }
             else
             {
-                EmptyListError = "No se pudierion cargar los medicamentos";
+                EmptyListError = "No te encuentras conectado a Internet, revisa tu conexión e intenta nuevamente.";
             }
             RefreshCommand = new Command(async (vm) => await LoadItems());
         }
@@ -169,7 +167,7 @@ namespace LanmeRix.ViewModels.YourPrescription
             }
             else
             {
-                EmptyListError = "No se pudierion cargar los medicamentos";
+                EmptyListError = "No te encuentras conectado a Internet, revisa tu conexión e intenta nuevamente.";
             }
 
             // IsLoading stays true if the request throws, which keeps pull-to-refresh disabled.

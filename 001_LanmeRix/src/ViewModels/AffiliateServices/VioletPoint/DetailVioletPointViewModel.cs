@@ -58,9 +58,9 @@ namespace LanmeRix.ViewModels.AffiliateServices.VioletPoint
                 // A new list is assigned, rather than cleared, so the Marcados setter raises
                 // change notification for the bound view.
                 Marcados = new List<IconTitleRow>();
-                // The loop runs over Marcs, so Telefonos needs at least as many segments as
-                // Marcaciones or the index goes out of range.
-                for(int i = 0; i < Marcs.Length; i++)
+                // The loop stops at the shorter list, so a dialing string without its phone (or a
+                // phone without its dialing string) is left out.
+                for(int i = 0; i < Marcs.Length && i < Telefs.Length; i++)
                 {
                     // Spaces are removed from the displayed number, while the dialing string is
                     // kept as given.

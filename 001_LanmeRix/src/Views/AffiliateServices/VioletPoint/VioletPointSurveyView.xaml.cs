@@ -23,8 +23,10 @@ namespace LanmeRix.Views.AffiliateServices.VioletPoint
         {
             var element = (RadioButton)sender;
 
-            // CheckedChanged fires for both checking and unchecking.
-            await scroll.ScrollToAsync(element, ScrollToPosition.Start, true);
+            // CheckedChanged fires for both checking and unchecking; only the checked answer is
+            // scrolled to.
+            if (e.Value)
+                await scroll.ScrollToAsync(element, ScrollToPosition.Start, true);
         }
     }
 }

@@ -296,10 +296,9 @@ namespace LanmeRix.ViewModels.AffiliateServices.Appointments.RequestAppointment
             // The loader is hidden on both branches before navigation or the error message.
             _loadingService.Show("Se esta revisando su información...");
             // Each -1 is the key of a placeholder entry put in the list when nothing was
-            // available, so this check stops a placeholder from reaching the confirmation screen.
-            // Day is compared with -1, but the date placeholder is new DateTime(), whose ticks are
-            // 0.
-            if(SolicitudCita.Doctor.CVESERVXMED != -1 && SolicitudCita.Day != -1 && SolicitudCita.MedicalService.Servicio_Clave != -1 && SolicitudCita.Schedule.Ticks != -1)
+            // available, and a Day of 0 is the date placeholder (new DateTime()), so this check
+            // stops a placeholder, or a choice not made yet, from reaching the confirmation screen.
+            if((SolicitudCita.Doctor?.CVESERVXMED ?? -1) != -1 && SolicitudCita.Day != 0 && (SolicitudCita.MedicalService?.Servicio_Clave ?? -1) != -1 && (SolicitudCita.Schedule?.Ticks ?? -1) != -1)
             {
                 _loadingService.Hide();
                 await _pageService.PushAsync(new NewAppointmentView(SolicitudCita));

@@ -376,7 +376,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Laboratories.AllLaboratoryAppoin
             _calendarService = calendarService;
             _ipService = ipService;
             _sessionService = sessionService;
-            RefreshCommand = new Command(async vm => await RefreshItems());
+            RefreshCommand = new Command(async vm => await LoadItems());
             ReminderCommand = new Command(async vm => await OnCreateReminderTapped(vm));
             Title = "Laboratorios Programados";
         }
