@@ -10,7 +10,7 @@ namespace LanmeRix.Services.Dialer
         {
             try
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     Launcher.OpenAsync($"tel:{number}");
                 }

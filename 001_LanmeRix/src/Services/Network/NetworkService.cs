@@ -53,8 +53,7 @@ namespace LanmeRix.Services.Network
 
             var responseString = await response.Content
                 .ReadAsStringAsync();
-            var responseContent = responseString;
-            var items = await Task.Run(() => JsonConvert.DeserializeObject<List<T>>(responseContent));
+            var items = await Task.Run(() => JsonConvert.DeserializeObject<List<T>>(responseString));
             return items;
         }
 
@@ -84,8 +83,7 @@ namespace LanmeRix.Services.Network
 
             var responseString = await response.Content
                 .ReadAsStringAsync();
-            var responseContent = responseString;
-            var item = await Task.Run(() => JsonConvert.DeserializeObject<T>(responseContent));
+            var item = await Task.Run(() => JsonConvert.DeserializeObject<T>(responseString));
             return item;
         }
 

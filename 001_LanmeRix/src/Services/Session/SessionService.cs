@@ -2,6 +2,8 @@ using System;
 
 using Plugin.Settings.Abstractions;
 
+using LanmeRix.Constants;
+
 using LanmeRix.Models.NetworkResponses;
 
 namespace LanmeRix.Services.Session
@@ -20,20 +22,20 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("IsUserLoggedIn", true, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("AffiliateNumber", affiliateNumber, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.IsUserLoggedIn, true, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.AffiliateNumber, affiliateNumber, PreferencesConstants.PrefsFile);
                 if (GetRememberCredentials())
-                    _settings.AddOrUpdateValue("Password", password, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("Group", session.Grupo, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("Name", $"{session.Nombre} {session.ApellidoPaterno} {session.ApellidoMaterno}", "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("Email", session.Correo, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("Picture", session.ImagenAfiliado, "group.mx.gob.drasanix");
+                    _settings.AddOrUpdateValue(PreferencesConstants.Password, password, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.Group, session.Grupo, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.Name, $"{session.Nombre} {session.ApellidoPaterno} {session.ApellidoMaterno}", PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.Email, session.Correo, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.Picture, session.ImagenAfiliado, PreferencesConstants.PrefsFile);
 
-                _settings.AddOrUpdateValue("Birthday", session.FechaNacimiento, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("Gender", session.Genero, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Birthday, session.FechaNacimiento, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.Gender, session.Genero, PreferencesConstants.PrefsFile);
                 
-                _settings.AddOrUpdateValue("MedicalUnit", session.UnidadMedica, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("MedicalUnitName", session.NombreUnidadMedica, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.MedicalUnit, session.UnidadMedica, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.MedicalUnitName, session.NombreUnidadMedica, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -41,7 +43,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("auth_firebase_token", token, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.FirebaseToken, token, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -49,7 +51,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var token = _settings.GetValueOrDefault("auth_firebase_token", string.Empty, "group.mx.gob.drasanix");
+                var token = _settings.GetValueOrDefault(PreferencesConstants.FirebaseToken, string.Empty, PreferencesConstants.PrefsFile);
                 return token;
             }
         }
@@ -58,7 +60,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var affiliateNumber = _settings.GetValueOrDefault("AffiliateNumber", string.Empty, "group.mx.gob.drasanix");
+                var affiliateNumber = _settings.GetValueOrDefault(PreferencesConstants.AffiliateNumber, string.Empty, PreferencesConstants.PrefsFile);
                 return affiliateNumber;
             }
         }
@@ -67,7 +69,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var password = _settings.GetValueOrDefault("Password", string.Empty, "group.mx.gob.drasanix");
+                var password = _settings.GetValueOrDefault(PreferencesConstants.Password, string.Empty, PreferencesConstants.PrefsFile);
                 return password;
             }
         }
@@ -76,7 +78,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var shouldRememberCredentials = _settings.GetValueOrDefault("ShouldRememberCredentials", false, "group.mx.gob.drasanix");
+                var shouldRememberCredentials = _settings.GetValueOrDefault(PreferencesConstants.RememberCredentials, false, PreferencesConstants.PrefsFile);
                 return shouldRememberCredentials;
             }
         }
@@ -85,7 +87,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var group = _settings.GetValueOrDefault("Group", 0L, "group.mx.gob.drasanix");
+                var group = _settings.GetValueOrDefault(PreferencesConstants.Group, 0L, PreferencesConstants.PrefsFile);
                 return group;
             }
         }
@@ -94,7 +96,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var name = _settings.GetValueOrDefault("Name", string.Empty, "group.mx.gob.drasanix");
+                var name = _settings.GetValueOrDefault(PreferencesConstants.Name, string.Empty, PreferencesConstants.PrefsFile);
                 return name;
             }
         }
@@ -103,7 +105,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var imageData = _settings.GetValueOrDefault("Picture", string.Empty, "group.mx.gob.drasanix");
+                var imageData = _settings.GetValueOrDefault(PreferencesConstants.Picture, string.Empty, PreferencesConstants.PrefsFile);
                 return imageData;
             }
         }
@@ -112,7 +114,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var email = _settings.GetValueOrDefault("Email", string.Empty, "group.mx.gob.drasanix");
+                var email = _settings.GetValueOrDefault(PreferencesConstants.Email, string.Empty, PreferencesConstants.PrefsFile);
                 return email;
             }
         }
@@ -121,7 +123,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var birthday = _settings.GetValueOrDefault("Birthday", DateTime.Now, "group.mx.gob.drasanix");
+                var birthday = _settings.GetValueOrDefault(PreferencesConstants.Birthday, DateTime.Now, PreferencesConstants.PrefsFile);
                 return birthday;
             }
         }
@@ -130,7 +132,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var gender = _settings.GetValueOrDefault("Gender", string.Empty, "group.mx.gob.drasanix");
+                var gender = _settings.GetValueOrDefault(PreferencesConstants.Gender, string.Empty, PreferencesConstants.PrefsFile);
                 return gender;
             }
         }
@@ -139,7 +141,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("Diabetic", isDiabetic, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Diabetic, isDiabetic, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -147,7 +149,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var isDiabetic = _settings.GetValueOrDefault("Diabetic", false, "group.mx.gob.drasanix");
+                var isDiabetic = _settings.GetValueOrDefault(PreferencesConstants.Diabetic, false, PreferencesConstants.PrefsFile);
                 return isDiabetic;
             }
         }
@@ -156,7 +158,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("Hipertense", isHipertense, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Hipertense, isHipertense, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -164,7 +166,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var isHipertense = _settings.GetValueOrDefault("Hipertense", false, "group.mx.gob.drasanix");
+                var isHipertense = _settings.GetValueOrDefault(PreferencesConstants.Hipertense, false, PreferencesConstants.PrefsFile);
                 return isHipertense;
             }
         }
@@ -173,11 +175,11 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("ShouldRememberCredentials", remember, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.RememberCredentials, remember, PreferencesConstants.PrefsFile);
                 if (remember == false)
                 {
-                    _settings.Remove("AffiliateNumber", "group.mx.gob.drasanix");
-                    _settings.Remove("Password", "group.mx.gob.drasanix");
+                    _settings.Remove(PreferencesConstants.AffiliateNumber, PreferencesConstants.PrefsFile);
+                    _settings.Remove(PreferencesConstants.Password, PreferencesConstants.PrefsFile);
                 }
             }
         }
@@ -186,7 +188,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("Height", height, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Height, height, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -194,7 +196,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var height = _settings.GetValueOrDefault("Height", 0.00, "group.mx.gob.drasanix");
+                var height = _settings.GetValueOrDefault(PreferencesConstants.Height, 0.00, PreferencesConstants.PrefsFile);
                 return height;
             }
         }
@@ -203,7 +205,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("Weight", weight, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Weight, weight, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -211,7 +213,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var weight = _settings.GetValueOrDefault("Weight", 0.00, "group.mx.gob.drasanix");
+                var weight = _settings.GetValueOrDefault(PreferencesConstants.Weight, 0.00, PreferencesConstants.PrefsFile);
                 return weight;
             }
         }
@@ -220,7 +222,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("Bmi", bodyMassIndex, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Bmi, bodyMassIndex, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -228,7 +230,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var bodyMasIndex = _settings.GetValueOrDefault("Bmi", 0.00, "group.mx.gob.drasanix");
+                var bodyMasIndex = _settings.GetValueOrDefault(PreferencesConstants.Bmi, 0.00, PreferencesConstants.PrefsFile);
                 return bodyMasIndex;
             }
         }
@@ -237,7 +239,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var systolic = _settings.GetValueOrDefault("auth_affiliate_systolic", 0.00, "group.mx.gob.drasanix");
+                var systolic = _settings.GetValueOrDefault(PreferencesConstants.Systolic, 0.00, PreferencesConstants.PrefsFile);
                 return systolic;
             }
         }
@@ -246,7 +248,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var diastolic = _settings.GetValueOrDefault("auth_affiliate_diastolic", 0.00, "group.mx.gob.drasanix");
+                var diastolic = _settings.GetValueOrDefault(PreferencesConstants.Diastolic, 0.00, PreferencesConstants.PrefsFile);
                 return diastolic;
             }
         }
@@ -255,7 +257,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("auth_affiliate_systolic", systolic, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Systolic, systolic, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -263,7 +265,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("auth_affiliate_diastolic", diastolic, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.Diastolic, diastolic, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -271,7 +273,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var isLoggedIn = _settings.GetValueOrDefault("IsUserLoggedIn", false, "group.mx.gob.drasanix");
+                var isLoggedIn = _settings.GetValueOrDefault(PreferencesConstants.IsUserLoggedIn, false, PreferencesConstants.PrefsFile);
                 return isLoggedIn;
             }
         }
@@ -282,25 +284,25 @@ namespace LanmeRix.Services.Session
             {
                 //No borramos las opciones de credenciales recordadas porque el usuario puede seguir queriendo recordar
                 //sus credenciales aunque haya cerrado sesión
-                _settings.Remove("IsUserLoggedIn", "group.mx.gob.drasanix");
-                _settings.Remove("Name", "group.mx.gob.drasanix");
-                _settings.Remove("Email", "group.mx.gob.drasanix");
-                _settings.Remove("Picture", "group.mx.gob.drasanix");
-                _settings.Remove("Group", "group.mx.gob.drasanix");
-                _settings.Remove("Diabetic", "group.mx.gob.drasanix");
-                _settings.Remove("Weight", "group.mx.gob.drasanix");
-                _settings.Remove("Height", "group.mx.gob.drasanix");
-                _settings.Remove("Bmi", "group.mx.gob.drasanix");
-                _settings.Remove("Birthday", "group.mx.gob.drasanix");
-                _settings.Remove("Gender", "group.mx.gob.drasanix");
-                _settings.Remove("Hipertense", "group.mx.gob.drasanix");
-                _settings.Remove("auth_affiliate_systolic", "group.mx.gob.drasanix");
-                _settings.Remove("auth_affiliate_diastolic", "group.mx.gob.drasanix");
-                _settings.Remove("CredentialName", "group.mx.gob.drasanix");
-                _settings.Remove("CredentialAffiliateNumber", "group.mx.gob.drasanix");
-                _settings.Remove("CredentialPicture", "group.mx.gob.drasanix");
-                _settings.Remove("MedicalUnit", "group.mx.gob.drasanix");
-                _settings.Remove("MedicalUnitName", "group.mx.gob.drasanix");
+                _settings.Remove(PreferencesConstants.IsUserLoggedIn, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Name, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Email, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Picture, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Group, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Diabetic, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Weight, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Height, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Bmi, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Birthday, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Gender, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Hipertense, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Systolic, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.Diastolic, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.CredentialName, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.CredentialAffiliateNumber, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.CredentialPicture, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.MedicalUnit, PreferencesConstants.PrefsFile);
+                _settings.Remove(PreferencesConstants.MedicalUnitName, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -308,9 +310,9 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                _settings.AddOrUpdateValue("CredentialName", name, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("CredentialAffiliateNumber", number, "group.mx.gob.drasanix");
-                _settings.AddOrUpdateValue("CredentialPicture", pictureEncoded, "group.mx.gob.drasanix");
+                _settings.AddOrUpdateValue(PreferencesConstants.CredentialName, name, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.CredentialAffiliateNumber, number, PreferencesConstants.PrefsFile);
+                _settings.AddOrUpdateValue(PreferencesConstants.CredentialPicture, pictureEncoded, PreferencesConstants.PrefsFile);
             }
         }
 
@@ -318,8 +320,8 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var imageData = _settings.GetValueOrDefault("CredentialName", string.Empty, "group.mx.gob.drasanix");
-                return imageData;
+                var credentialName = _settings.GetValueOrDefault(PreferencesConstants.CredentialName, string.Empty, PreferencesConstants.PrefsFile);
+                return credentialName;
             }
         }
 
@@ -327,8 +329,8 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var imageData = _settings.GetValueOrDefault("CredentialAffiliateNumber", string.Empty, "group.mx.gob.drasanix");
-                return imageData;
+                var credentialNumber = _settings.GetValueOrDefault(PreferencesConstants.CredentialAffiliateNumber, string.Empty, PreferencesConstants.PrefsFile);
+                return credentialNumber;
             }
         }
 
@@ -336,7 +338,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var imageData = _settings.GetValueOrDefault("CredentialPicture", string.Empty, "group.mx.gob.drasanix");
+                var imageData = _settings.GetValueOrDefault(PreferencesConstants.CredentialPicture, string.Empty, PreferencesConstants.PrefsFile);
                 return imageData;
             }
         }
@@ -345,7 +347,7 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var medicalUnit = _settings.GetValueOrDefault("MedicalUnit", string.Empty, "group.mx.gob.drasanix");
+                var medicalUnit = _settings.GetValueOrDefault(PreferencesConstants.MedicalUnit, string.Empty, PreferencesConstants.PrefsFile);
                 return medicalUnit;
             }
         }
@@ -354,8 +356,8 @@ namespace LanmeRix.Services.Session
         {
             lock (ThisLock)
             {
-                var medicalUnit = _settings.GetValueOrDefault("MedicalUnitName", string.Empty, "group.mx.gob.drasanix");
-                return medicalUnit;
+                var medicalUnitName = _settings.GetValueOrDefault(PreferencesConstants.MedicalUnitName, string.Empty, PreferencesConstants.PrefsFile);
+                return medicalUnitName;
             }
         }
     }
