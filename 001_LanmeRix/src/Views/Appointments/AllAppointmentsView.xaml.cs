@@ -22,10 +22,10 @@ namespace LanmeRix.Views.Appointments
             // the start.
             viewModel.Affiliate = affiliate;
             // All three lists share one cell template.
-            var item = new DataTemplate(typeof(AppointmentViewCell));
-            Next.ItemTemplate = item;
-            Previous.ItemTemplate = item;
-            Cancelled.ItemTemplate = item;
+            var template = new DataTemplate(typeof(AppointmentViewCell));
+            Next.ItemTemplate = template;
+            Previous.ItemTemplate = template;
+            Cancelled.ItemTemplate = template;
             BindingContext = viewModel;
         }
 

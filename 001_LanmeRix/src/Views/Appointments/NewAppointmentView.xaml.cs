@@ -21,7 +21,7 @@ namespace LanmeRix.Views.Appointments
 
             // Only iOS adjusts text size; Android and other platforms keep the style's default of
             // 16. Diagonals from 4 up to just under 12 inches get no state either.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 var display = DependencyService.Get<IDisplay>(DependencyFetchTarget.GlobalInstance);
                 if (display.DiagonalInInches >= 12d)

@@ -11,7 +11,7 @@ namespace LanmeRix.Views.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return !(value is bool flag && flag);
+            return !(value is bool boolValue && boolValue);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

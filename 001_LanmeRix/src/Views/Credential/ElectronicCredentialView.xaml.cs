@@ -14,7 +14,7 @@ namespace LanmeRix.Views.Credential
             // resolve against it when they are created.
             var viewModel = AppContainer.Container.Locate<ElectronicCredentialViewModel>();
             viewModel.Affiliate = affiliate;
-            base.BindingContext = viewModel;
+            BindingContext = viewModel;
             InitializeComponent();
 
             // For tablets
@@ -23,13 +23,13 @@ namespace LanmeRix.Views.Credential
                 IDisplay display = DependencyService.Get<IDisplay>();
 
                 // Don't forget to add custom states for each XAML Label if you want a better look on devices
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     // The state names must match the VisualState x:Name values in LabelStyle's
                     // DeviceStates group; an unmatched name changes nothing.
                     SetLabelsState("Android_Tablet");
                 }
-                else if (Device.RuntimePlatform == "iOS")
+                else if (Device.RuntimePlatform == Device.iOS)
                 {
                     // iOS tablets of 12 inches or more get 24-point text, smaller ones 20.
                     if (display.DiagonalInInches >= 12.0) SetLabelsState("iOS_Tablet_Big");

@@ -14,7 +14,7 @@ namespace LanmeRix.Views.Generics
 
 			var device = DependencyService.Get<Services.Display.IDisplay>();
 
-			if (device.DiagonalInInches < 4.5 && Device.RuntimePlatform.Equals("Android"))
+			if (device.DiagonalInInches < 4.5 && Device.RuntimePlatform.Equals(Device.Android))
 			{
 				// Name is the subtitle label from the XAML, so only that label switches to the
 				// compact state.

@@ -17,7 +17,7 @@ namespace LanmeRix.Views.Loans
 			IDisplay device = DependencyService.Get<IDisplay> ();
 			// Compact layout threshold differs by platform: under 4 inches on iOS, under 4.5 on
 			// Android.
-			if ((Xamarin.Forms.Device.RuntimePlatform == "iOS" && device.DiagonalInInches < 4) || (Xamarin.Forms.Device.RuntimePlatform == "Android" && device.DiagonalInInches < 4.5)) {
+			if ((Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS && device.DiagonalInInches < 4) || (Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.Android && device.DiagonalInInches < 4.5)) {
 				VisualStateManager.GoToState (Note, "Phone_Small");
 				VisualStateManager.GoToState (jobPicker, "Phone_Small");
 				VisualStateManager.GoToState (RequestedMoneyLabel, "Phone_Small");

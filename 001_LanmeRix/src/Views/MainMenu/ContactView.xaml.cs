@@ -31,14 +31,14 @@ namespace LanmeRix.Views.MainMenu
             if (displayManager != null && displayManager.DiagonalInInches < 4.6)
             {
                 // Additional changes for an Android device (the ones of this size with wierd resolutions)
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     // Changes the labels layout... in size
                     SetLabelsState("Android_Phone_Small");
                     SetEditTextsState("Android_Phone_Small");
                 }
                 // Additional changes for an iOS device (the ones of this size)
-                else if (Device.RuntimePlatform == "iOS")
+                else if (Device.RuntimePlatform == Device.iOS)
                 {
                     // Changes the labels layout... in size
                     SetLabelsState("iOS_Phone_Small");

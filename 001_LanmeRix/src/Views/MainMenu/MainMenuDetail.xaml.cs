@@ -28,12 +28,12 @@ namespace LanmeRix.Views.MainMenu
                 #region Phone
                 // Any platform other than iOS or Android keeps the default XAML styles; no state
                 // is applied.
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     SetLabelsState("iOS_Phone_Small");
                     SetImagesState("iOS_Phone_Small");
                 }
-                else if (Device.RuntimePlatform == "Android")
+                else if (Device.RuntimePlatform == Device.Android)
                 {
                     SetImagesState("Android_Phone_Small");
                     SetLabelsState("Android_Phone_Small");
@@ -45,7 +45,7 @@ namespace LanmeRix.Views.MainMenu
             // block and keep the default visual states defined in XAML.
             if (Device.Idiom == TargetIdiom.Tablet)
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     #region Android Tablet
                     // Android tablets up to and including 7.5 inches use their own state; anything
@@ -63,7 +63,7 @@ namespace LanmeRix.Views.MainMenu
                     }
                     #endregion
                 }
-                else if (Device.RuntimePlatform == "iOS")
+                else if (Device.RuntimePlatform == Device.iOS)
                 {
                     // The 12-inch boundary is inclusive: a 12.0 diagonal selects the big state,
                     // 11.9 selects the medium state.

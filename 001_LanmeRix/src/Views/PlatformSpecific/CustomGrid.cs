@@ -8,7 +8,7 @@ namespace LanmeRix.Views.PlatformSpecific
     public class CustomGrid : Grid
     {
         public static readonly BindableProperty BorderColorProperty =
-            BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(CustomGrid), Color.Silver, BindingMode.TwoWay, null, OnTextColorChanged);
+            BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(CustomGrid), Color.Silver, BindingMode.TwoWay, null, OnBorderColorChanged);
 
         public Color BorderColor
         {
@@ -16,20 +16,20 @@ namespace LanmeRix.Views.PlatformSpecific
             set { SetValue(BorderColorProperty, value); }
         }
 
-        private static void OnTextColorChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void OnBorderColorChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var page = bindable as CustomGrid;
-            if (page == null) return;
+            var customGrid = bindable as CustomGrid;
+            if (customGrid == null) return;
 
             // Expects the first child to be a Frame whose Content is another Frame. The outer one
             // takes the colour as both border and fill.
-            Frame innerFrame = (page.Children[0] as Frame);
+            Frame outerFrame = (customGrid.Children[0] as Frame);
+            outerFrame.BorderColor = (Color)newValue;
+            outerFrame.BackgroundColor = (Color)newValue;
+
+
+            var innerFrame = (outerFrame.Content as Frame);
             innerFrame.BorderColor = (Color)newValue;
-            innerFrame.BackgroundColor = (Color)newValue;
-
-
-            var grid = (innerFrame.Content as Frame);
-            grid.BorderColor = (Color)newValue;
         }
 
     }

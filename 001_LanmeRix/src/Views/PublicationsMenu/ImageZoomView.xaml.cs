@@ -24,7 +24,7 @@ namespace LanmeRix.Views.PublicationsMenu
             base.OnAppearing();
 
             // Android relies on a message to unlock rotation while the zoom page is showing.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
                 MessagingCenter.Send(this, "allowLandScapePortrait");
         }
 
@@ -34,7 +34,7 @@ namespace LanmeRix.Views.PublicationsMenu
 
             // Leaving the page locks rotation again: Android by message, other platforms by
             // forcing portrait through the orientation service.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
                 MessagingCenter.Send(this, "preventLandScape");
             else
             {

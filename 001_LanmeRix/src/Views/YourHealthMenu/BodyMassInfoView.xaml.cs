@@ -12,7 +12,7 @@ namespace LanmeRix.Views.YourHealthMenu
 			var device = DependencyService.Get<IDisplay>();
 			// Only labels with LabelStyle define the "Android_Phone_Small" state; for other
 			// children this call finds no such state and changes nothing.
-			if (Device.RuntimePlatform == "Android" && device.DiagonalInInches <= 4.5)
+			if (Device.RuntimePlatform == Device.Android && device.DiagonalInInches <= 4.5)
 			{
 				foreach (Xamarin.Forms.View view in InfoView.Children)
 				{

@@ -1,4 +1,3 @@
-using Grace.DependencyInjection.Impl;
 using LanmeRix.ViewModels.YourHealthMenu;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,7 +13,7 @@ namespace LanmeRix.Views.YourHealthMenu
             InitializeComponent ();
             // The view model is resolved from the container after InitializeComponent, so the XAML
             // switch bindings pick it up as their source.
-            BindingContext = ((BaseExportLocatorScope)AppContainer.Container).Locate<MyMedicalConditionsViewModel>();
+            BindingContext = AppContainer.Container.Locate<MyMedicalConditionsViewModel>();
         }
     }
 }

@@ -14,22 +14,22 @@ namespace LanmeRix.Views.YourPrescription
         {
             InitializeComponent();
 
-            var AppViewModel = AppContainer.Container.Locate<MedicinesViewModel>();
+            var viewModel = AppContainer.Container.Locate<MedicinesViewModel>();
             // This template replaces the empty DataTemplate declared in the XAML.
             Medicines.ItemTemplate = new DataTemplate(typeof(Views.YourPrescription.MedicineViewCell));
-            AppViewModel.Prescription = prescription;
+            viewModel.Prescription = prescription;
 
-            BindingContext = AppViewModel;
+            BindingContext = viewModel;
 
             var display = DependencyService.Get<IDisplay>(DependencyFetchTarget.GlobalInstance);
 
             if (display.DiagonalInInches < 4.7)
             {
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     SetLabelsState("iOS_Phone_Small");
                 }
-                else if (Device.RuntimePlatform == "Android")
+                else if (Device.RuntimePlatform == Device.Android)
                 {
                     SetLabelsState("Android_Phone_Small");
                 }
@@ -39,7 +39,7 @@ namespace LanmeRix.Views.YourPrescription
             // small-phone state set above.
             if (Device.Idiom == TargetIdiom.Tablet)
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     if (display.DiagonalInInches <= 7.5)
                     {
@@ -52,7 +52,7 @@ namespace LanmeRix.Views.YourPrescription
                         SetLabelsState("iOS_Tablet_Small");
                     }
                 }
-                else if (Device.RuntimePlatform == "iOS")
+                else if (Device.RuntimePlatform == Device.iOS)
                 {
                     if (display.DiagonalInInches >= 12.0)
                     {

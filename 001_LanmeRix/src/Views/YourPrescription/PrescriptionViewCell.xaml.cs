@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace LanmeRix.Views.YourPrescription
 {
-	public partial class PrescriptionViewCell : global::Xamarin.Forms.ViewCell
+	public partial class PrescriptionViewCell : ViewCell
 	{
 		/// <summary>
 		/// InitializeComponent builds the XAML layout; row bindings resolve against each list item.

@@ -31,12 +31,12 @@ namespace LanmeRix.Views.AffiliateServices.Disabilities
         public async Task MostrarPDF()
         {
             MemoryStream memStream = new MemoryStream();
-            using (MemoryStream _Stream = new MemoryStream(_reporte))
+            using (MemoryStream reportStream = new MemoryStream(_reporte))
             {
-                // This copies the empty memStream into _Stream, which leaves the report bytes as
+                // This copies the empty memStream into reportStream, which leaves the report bytes as
                 // they are.
-                await memStream.CopyToAsync(_Stream);
-                await CrossXamarinFormsSaveOpenPDFPackage.Current.SaveAndView("Mi Incapacidad.pdf", "application/pdf", _Stream, PDFOpenContext.InApp);
+                await memStream.CopyToAsync(reportStream);
+                await CrossXamarinFormsSaveOpenPDFPackage.Current.SaveAndView("Mi Incapacidad.pdf", "application/pdf", reportStream, PDFOpenContext.InApp);
             }
         }
     }

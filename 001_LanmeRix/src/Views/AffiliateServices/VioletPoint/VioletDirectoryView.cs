@@ -12,12 +12,12 @@ namespace LanmeRix.Views.AffiliateServices.VioletPoint
 		{
 			// Each point is shown as a single-line entry with an avatar.
 			SetItemTemplate(typeof(SingleLineAvatarViewCell));
-			var violetPointViewModel = AppContainer.Container.Locate<VioletDirectoryViewModel>();
-			violetPointViewModel.violetPoints = violetPoints;
-			violetPointViewModel.Municipio = municipio;
+			var viewModel = AppContainer.Container.Locate<VioletDirectoryViewModel>();
+			viewModel.violetPoints = violetPoints;
+			viewModel.Municipio = municipio;
 			// The view model gets its points and municipality before being wrapped and bound, so
 			// the list has its data when the binding context is first set.
-			BindingContext = new ListViewModel<Models.NetworkResponses.VioletPoint>(violetPointViewModel);
+			BindingContext = new ListViewModel<Models.NetworkResponses.VioletPoint>(viewModel);
 		}
 	}
 }

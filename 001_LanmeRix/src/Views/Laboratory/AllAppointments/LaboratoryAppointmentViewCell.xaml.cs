@@ -14,11 +14,11 @@ namespace LanmeRix.Views.Laboratory.AllAppointments
 
             // iOS phones under 4 inches and Android phones under 4.5 inches get the smaller font;
             // other devices keep the style's default size.
-            if (Device.RuntimePlatform == "iOS" && display.DiagonalInInches < 4)
+            if (Device.RuntimePlatform == Device.iOS && display.DiagonalInInches < 4)
             {
                 SetLabelsState("iOS_Phone_Small");
             }
-            else if (Device.RuntimePlatform == "Android" && display.DiagonalInInches < 4.5)
+            else if (Device.RuntimePlatform == Device.Android && display.DiagonalInInches < 4.5)
             {
                 SetLabelsState("Android_Phone_Small");
             }

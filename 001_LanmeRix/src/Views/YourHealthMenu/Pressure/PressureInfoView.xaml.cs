@@ -13,7 +13,7 @@ namespace LanmeRix.Views.YourHealthMenu.Pressure
 
             // Only labels using LabelStyle define the "Android_Phone_Small" state; other children
             // have no such state, so the call changes nothing for them.
-            if (Device.RuntimePlatform == "Android" && Display.DiagonalInInches <= 4.5)
+            if (Device.RuntimePlatform == Device.Android && Display.DiagonalInInches <= 4.5)
             {
                 // Diagonals of 4.5 inches or less count as small, so exactly 4.5 shrinks the
                 // headings too.

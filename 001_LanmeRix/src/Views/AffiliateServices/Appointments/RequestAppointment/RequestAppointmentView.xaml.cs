@@ -28,18 +28,18 @@ namespace LanmeRix.Views.AffiliateServices.Appointments.RequestAppointment
             // branch picks the final visual state.
             if (display.DiagonalInInches < 4.7)
             {
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     SetLabelsState("iOS_Phone_Small");
                 }
-                else if (Device.RuntimePlatform == "Android")
+                else if (Device.RuntimePlatform == Device.Android)
                 {
                     SetLabelsState("Android_Phone_Small");
                 }
             }
             if (Device.Idiom == TargetIdiom.Tablet)
             {
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     if (display.DiagonalInInches <= 7.5)
                     {
@@ -50,7 +50,7 @@ namespace LanmeRix.Views.AffiliateServices.Appointments.RequestAppointment
                         SetLabelsState("iOS_Tablet_Small");
                     }
                 }
-                else if (Device.RuntimePlatform == "iOS")
+                else if (Device.RuntimePlatform == Device.iOS)
                 {
                     if (display.DiagonalInInches >= 12)
                     {
@@ -243,8 +243,8 @@ namespace LanmeRix.Views.AffiliateServices.Appointments.RequestAppointment
                 }
                 else
                 {
-                    var clickedItem = sender as CollectionView;
-                    clickedItem.SelectedItem = null;
+                    var collectionView = sender as CollectionView;
+                    collectionView.SelectedItem = null;
                 }
             }
         }
