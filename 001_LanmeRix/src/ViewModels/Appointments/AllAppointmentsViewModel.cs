@@ -102,12 +102,11 @@ namespace LanmeRix.ViewModels.Appointments
                         }
                         else
                         {
-                            string message;
                             // Connectivity is checked before emptiness, so offline wins over the
                             // generic retry text. An error item with a different text while online
                             // leaves the messages as they were.
-                            if (!_connectivityService.HasInternetConnection()) PreviousMessage = CancelledMessage = NextMessage = message = "No te encuentras conectado a Internet, revisa tu conexión e intenta nuevamente.";
-                            else if (_items.Count == 0) PreviousMessage = CancelledMessage = NextMessage = message = "No se pudo recuperar la información, por favor intente nuevamente mas tarde.";
+                            if (!_connectivityService.HasInternetConnection()) PreviousMessage = CancelledMessage = NextMessage = "No te encuentras conectado a Internet, revisa tu conexión e intenta nuevamente.";
+                            else if (_items.Count == 0) PreviousMessage = CancelledMessage = NextMessage = "No se pudo recuperar la información, por favor intente nuevamente mas tarde.";
                         }
                         // Assigned to the field, not the property, so no second change
                         // notification is raised and the view keeps the list it was given in this

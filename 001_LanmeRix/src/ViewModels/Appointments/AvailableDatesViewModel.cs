@@ -43,7 +43,6 @@ namespace LanmeRix.ViewModels.Appointments
 
         public async Task<IList<AvailableDate>> GetItems()
         {
-            var parameters = GetParameters();
             var items = await GetAvailableDates(GetParameters());
             return items;
         }

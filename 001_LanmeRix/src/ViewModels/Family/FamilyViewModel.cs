@@ -127,20 +127,20 @@ namespace LanmeRix.ViewModels.Family
             // removed.
             var list = this._offilineAffiliate.GetItems().ToList();
 
-            foreach (OfflineAffiliate Affiliate in list)
+            foreach (OfflineAffiliate offlineAffiliate in list)
             {
-                items.Add(new LanmeRix.Models.NetworkResponses.Affiliate
+                items.Add(new Affiliate
                 {
-                    Edad = Affiliate.Edad,
-                    Grupo = Affiliate.Grupo,
-                    ImagenAfiliado = Affiliate.ImagenAfiliado,
-                    NecesitaConfirmarContacto = Affiliate.NecesitaConfirmarContacto,
-                    NombrePaciente = Affiliate.NombrePaciente,
-                    NumAfiliacion = Affiliate.NumAfiliacion,
-                    UnidadMedica = Affiliate.UnidadMedica,
-                    IdUnidadMedica = Affiliate.IdUnidadMedica,
+                    Edad = offlineAffiliate.Edad,
+                    Grupo = offlineAffiliate.Grupo,
+                    ImagenAfiliado = offlineAffiliate.ImagenAfiliado,
+                    NecesitaConfirmarContacto = offlineAffiliate.NecesitaConfirmarContacto,
+                    NombrePaciente = offlineAffiliate.NombrePaciente,
+                    NumAfiliacion = offlineAffiliate.NumAfiliacion,
+                    UnidadMedica = offlineAffiliate.UnidadMedica,
+                    IdUnidadMedica = offlineAffiliate.IdUnidadMedica,
 
-                    Sexo = Affiliate.Sexo,
+                    Sexo = offlineAffiliate.Sexo,
                     Error = false,
                     Mensaje = "OK",
                 });

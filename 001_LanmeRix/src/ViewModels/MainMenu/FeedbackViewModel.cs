@@ -209,17 +209,17 @@ namespace LanmeRix.ViewModels.MainMenu
             // two surnames, for example "Ana López Ruiz" becomes "Ana" and "López Ruiz". Four
             // words give two given names and two surnames. Any other count sends both fields
             // empty.
-            var res = nombreSistema.Split(' ');
+            var palabras = nombreSistema.Split(' ');
 
-            switch (res.Length)
+            switch (palabras.Length)
             {
                 case 3:
-                    nombre = res[0];
-                    apellidos = res[1] + " " + res[2];
+                    nombre = palabras[0];
+                    apellidos = palabras[1] + " " + palabras[2];
                     break;
                 case 4:
-                    nombre = res[0] + " " + res[1];
-                    apellidos = res[2] + " " + res[3];
+                    nombre = palabras[0] + " " + palabras[1];
+                    apellidos = palabras[2] + " " + palabras[3];
                     break;
             }
 

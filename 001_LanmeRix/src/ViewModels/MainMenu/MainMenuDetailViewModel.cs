@@ -28,7 +28,7 @@ namespace LanmeRix.ViewModels.MainMenu
     public class MainMenuDetailViewModel : BaseViewModel
     {
         private readonly INavigationService _pageService;
-        private readonly ISessionService _affiliateService;
+        private readonly ISessionService _sessionService;
         private readonly IStepCounterHelper _stepCounterService;
         private readonly ITableHelper<Notification> _notifications;
         /// <summary>
@@ -68,12 +68,12 @@ namespace LanmeRix.ViewModels.MainMenu
         private bool showNotification = true;
         
         public MainMenuDetailViewModel(INavigationService pageService,
-                                       ISessionService affiliateService,
+                                       ISessionService sessionService,
                                        IStepCounterHelper stepCounter,
                                        ITableHelper<Notification> notifications)
         {
             _pageService = pageService;
-            _affiliateService = affiliateService;
+            _sessionService = sessionService;
             _stepCounterService = stepCounter;
             OnAppearingCommand = new Command(async (vm) => await OnAppearing());
             OnDisappearingCommand = new Command((vm) => OnDisappearing());
@@ -256,7 +256,7 @@ namespace LanmeRix.ViewModels.MainMenu
         /// Treats any BMI greater than zero as calculated, so 0 or a negative stored value counts
         /// as not yet calculated.
         /// </summary>
-        private bool HasBmiBeenCalculated() => _affiliateService.GetBMI() > 0;
+        private bool HasBmiBeenCalculated() => _sessionService.GetBMI() > 0;
 
         /// <summary>
         /// The user's choice is whatever the alert returns for the first button ("Si") versus the

@@ -221,10 +221,10 @@ namespace LanmeRix.ViewModels.PublicationsMenu
         }
 
         private void CachedPublication(PublicationDB publication) {
-            // The entry to delete is the last of the first 5 returned by GetItems, so which
+            // The entry to delete is the last of the first MAX_CACHED_PUBLICATIONS returned by GetItems, so which
             // publication is evicted depends on the ordering of that table helper.
             if(_publicationTable.CountItems() >= MAX_CACHED_PUBLICATIONS) {
-                var lastItem = _publicationTable.GetItems(5).Last();
+                var lastItem = _publicationTable.GetItems(MAX_CACHED_PUBLICATIONS).Last();
 
                 _publicationTable.DeleteItem(lastItem);
                 _publicationTable.SaveItem(publication);

@@ -18,7 +18,7 @@ namespace LanmeRix.ViewModels.YourHealthMenu
         private bool _isHipertense;
         private bool _isDiabetic;
 
-        private readonly ISessionService _affiliationService;
+        private readonly ISessionService _sessionService;
         private readonly INotificationTopics _notificationTopics;
 
         /// <summary>
@@ -46,15 +46,15 @@ namespace LanmeRix.ViewModels.YourHealthMenu
         }
 
         public MyMedicalConditionsViewModel(
-            ISessionService affiliationService,
+            ISessionService sessionService,
             INotificationTopics notificationTopics)
         {
-            this._affiliationService = affiliationService;
+            this._sessionService = sessionService;
             this._notificationTopics = notificationTopics;
             // Loading the stored flags goes through the setters, so each construction re-sends the
             // subscribe or unsubscribe for both topics.
-            IsHipertense = _affiliationService.IsHipertense();
-            IsDiabetic = _affiliationService.IsDiabetic();
+            IsHipertense = _sessionService.IsHipertense();
+            IsDiabetic = _sessionService.IsDiabetic();
         }
 
         private void OnHipertenseValueChanged()
@@ -87,12 +87,12 @@ namespace LanmeRix.ViewModels.YourHealthMenu
 
         private void UpdateHipertenseInSession()
         {
-            _affiliationService.SetIsHipertense(IsHipertense);
+            _sessionService.SetIsHipertense(IsHipertense);
         }
 
         private void UpdateDiabeticInSession()
         {
-            _affiliationService.SetIsDiabetic(IsDiabetic);
+            _sessionService.SetIsDiabetic(IsDiabetic);
         }
 
         private void SubscribeToDiabetesTopic()

@@ -52,9 +52,7 @@ namespace LanmeRix.ViewModels.YourPrescription
 
         public async Task<IList<Prescription>> GetItems()
         {
-            var configurationParameters = GetParameters();
-            var prescription = await _prescriptionService.GetPrescriptions(configurationParameters);
-            return prescription;
+            return await _prescriptionService.GetPrescriptions(GetParameters());
         }
 
         private AffiliateParams GetParameters()

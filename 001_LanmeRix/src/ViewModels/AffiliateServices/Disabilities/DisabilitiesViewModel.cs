@@ -160,7 +160,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Disabilities
             {
                 await ms.CopyToAsync(rms);
                 // Saved as "Mi Incapacidad.pdf" and opened inside the app.
-                var filePath = await CrossXamarinFormsSaveOpenPDFPackage.Current.SaveAndView("Mi Incapacidad.pdf", "application/pdf", rms, PDFOpenContext.InApp);
+                await CrossXamarinFormsSaveOpenPDFPackage.Current.SaveAndView("Mi Incapacidad.pdf", "application/pdf", rms, PDFOpenContext.InApp);
             }
         }
     }

@@ -89,11 +89,10 @@ namespace LanmeRix.ViewModels.AffiliateServices.Medicines
         /// <returns></returns>
         private AffiliateParams GetParameters()
         {
-            var params1 = new AffiliateParams
+            return new AffiliateParams
             {
                 NumAfiliacion = Affiliate.NumAfiliacion.ToString()
             };
-            return params1;
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.VioletPoint
                 {
                     // Spaces are removed from the displayed number, while the dialing string is
                     // kept as given.
-                    Marcados.Add(new IconTitleRow { Title = Telefs[i].Replace(" ", ""), Icon = (ImageSource)"ic_phone_call.png", Subtitle = Marcs[i] });
+                    Marcados.Add(new IconTitleRow { Title = Telefs[i].Replace(" ", ""), Icon = "ic_phone_call.png", Subtitle = Marcs[i] });
                 }
             }
         }

@@ -121,8 +121,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Appointments.RequestAppointment
         public async Task GetAvailableServices()
         {
             var parameters = GetParametersForServices();
-            var MedicalServicesFromAPI = await _appointmentService.GetAvailableMedicalServices(parameters);
-            Servicios = (List<MedicalService>)MedicalServicesFromAPI;
+            Servicios = (List<MedicalService>)await _appointmentService.GetAvailableMedicalServices(parameters);
             // An empty list, or a first entry flagged Error, counts as no services; otherwise the
             // first service is preselected.
             if (Servicios.Count() > 0 && !Servicios.FirstOrDefault().Error)
@@ -148,8 +147,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Appointments.RequestAppointment
         public async Task GetAvailableDates()
         {
             var parameters = GetParametersForDates();
-            var availableDatesFromAPI = await _appointmentService.GetAvailableDates(parameters);
-            Fechas = (List<AvailableDate>)availableDatesFromAPI;
+            Fechas = (List<AvailableDate>)await _appointmentService.GetAvailableDates(parameters);
             // Same rule as services: an empty list or an errored first entry means no dates,
             // otherwise the first date is preselected.
             if (Fechas.Count > 0 && !Fechas.FirstOrDefault().Error)
@@ -186,8 +184,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Appointments.RequestAppointment
             if (SolicitudCita.MedicalService != null && SolicitudCita.Day != 0)
             {
                 var parameters = GetParametersForDoctors();
-                var mdcs = await _appointmentService.GetAvailableDoctors(parameters);
-                Medicos = (List<Doctor>)mdcs;
+                Medicos = (List<Doctor>)await _appointmentService.GetAvailableDoctors(parameters);
                 // On success the first doctor is preselected and any earlier error text is
                 // cleared.
                 if (Medicos.Count() > 0 && !Medicos.FirstOrDefault().Error)
@@ -230,8 +227,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Appointments.RequestAppointment
         {
             // A non-Doctor argument stores null, which GetAvailableSchedules treats as no doctor
             // chosen.
-            var medic = doctor as Doctor;
-            SolicitudCita.Doctor = medic;
+            SolicitudCita.Doctor = doctor as Doctor;
         }
 
         public async Task GetAvailableSchedules()
@@ -243,8 +239,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Appointments.RequestAppointment
             if (SolicitudCita.Doctor != null && SolicitudCita.Day != 0)
             {
                 var parameters = GetParametersForSchedules();
-                var schsFromAPI = await _appointmentService.GetAvailableSchedules(parameters);
-                Horarios = (List<AvailableSchedule>)schsFromAPI;
+                Horarios = (List<AvailableSchedule>)await _appointmentService.GetAvailableSchedules(parameters);
                 // On success the first slot is preselected and the error text cleared.
                 if (Horarios.Count() > 0 && !Horarios.FirstOrDefault().Error)
                 {
@@ -287,8 +282,7 @@ namespace LanmeRix.ViewModels.AffiliateServices.Appointments.RequestAppointment
 
         public async Task SetAvailableSchedule(object schedule)
         {
-            var sch = schedule as AvailableSchedule;
-            SolicitudCita.Schedule = sch;
+            SolicitudCita.Schedule = schedule as AvailableSchedule;
         }
 
         private async Task LaunchNewAppointmentView()
