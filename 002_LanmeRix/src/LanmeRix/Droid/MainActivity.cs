@@ -32,7 +32,7 @@ namespace LanmeRix.Droid
     public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
         //Attributes  
-        const int RequestLocationId = 0;
+        const int RequestPermissionsId = 0;
         private readonly string[] PermissionsAPP =
         {
             Manifest.Permission.ForegroundService,
@@ -181,7 +181,7 @@ namespace LanmeRix.Droid
 
                 // From API 26 a background-started service must be foreground; the service has to
                 // call StartForeground promptly or the system stops it.
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 26)
+                if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.O)
                     StartForegroundService(intent);
                 else
                     StartService(intent);
@@ -310,7 +310,7 @@ namespace LanmeRix.Droid
                     {
                         // Requests the whole permission list, not just activity recognition, all
                         // under the same request code.
-                        RequestPermissions(PermissionsAPP, RequestLocationId);
+                        RequestPermissions(PermissionsAPP, RequestPermissionsId);
                     });
 
                     alert.SetNegativeButton("Cancel", (senderAlert, args) =>
@@ -321,7 +321,7 @@ namespace LanmeRix.Droid
                     Dialog dialog = alert.Create();
                     dialog.Show();
                 }
-                if ((int)Build.VERSION.SdkInt >= 33)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Tiramisu)
                 {
                     CheckSelfPermission(Manifest.Permission.PostNotifications);
                     if (ShouldShowRequestPermissionRationale(Android.Manifest.Permission.PostNotifications))
@@ -331,7 +331,7 @@ namespace LanmeRix.Droid
                         alert.SetMessage("La aplicacion requiere este permiso para recibir notificaciones, puedes habilitar las notificaciones despues desde las configuraciones ");
                         alert.SetPositiveButton("Permiso Solicitado", (senderAlert, args) =>
                         {
-                            RequestPermissions(PermissionsAPP, RequestLocationId);
+                            RequestPermissions(PermissionsAPP, RequestPermissionsId);
                         });
 
                         alert.SetNegativeButton("Cancel", (senderAlert, args) =>
@@ -347,7 +347,7 @@ namespace LanmeRix.Droid
             }
             // Issued immediately even while a rationale dialog is shown, so the system prompt
             // and the dialog can both appear.
-            RequestPermissions(PermissionsAPP, RequestLocationId);
+            RequestPermissions(PermissionsAPP, RequestPermissionsId);
         }
 
 
@@ -433,9 +433,8 @@ namespace LanmeRix.Droid
                 {
                     Intent serviceIntent = new Intent(context, typeof(StepCounterService));
 
-                    // Same as the API 26 check in MainActivity; greater than 25 means 26 and
-                    // above.
-                    if ((int)Android.OS.Build.VERSION.SdkInt > 25)
+                    // Same as the API 26 check in MainActivity.
+                    if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.O)
                         context.StartForegroundService(serviceIntent);
                     else
                         context.StartService(serviceIntent);

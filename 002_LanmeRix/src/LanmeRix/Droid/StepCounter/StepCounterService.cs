@@ -41,7 +41,7 @@ namespace LanmeRix.Droid.StepCounter
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
             // Started in the foreground from API 26, so it must show its notification at once.
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 MainApplication.CreateNotificationChannel(this, ChannelId, "Contador de pasos");
             }

@@ -26,7 +26,7 @@ namespace LanmeRix.Droid.Widgets
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
             // Started in the foreground from API 26, so it must show its notification at once.
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 MainApplication.CreateNotificationChannel(this, ChannelId, "Credencial");
                 StartForeground(NotificationId, new NotificationCompat.Builder(this, ChannelId)

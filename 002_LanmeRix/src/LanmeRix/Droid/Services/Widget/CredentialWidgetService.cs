@@ -13,7 +13,7 @@ namespace LanmeRix.Droid.Services.Widget
             var context = Application.Context;
             var intent = new Intent(context, typeof(UpdateCredentialWidget));
             // The action text must match what UpdateCredentialWidget checks for.
-            intent.SetAction("mx.gob.drasanix.action.WIDGET_RESTART");
+            intent.SetAction(UpdateCredentialWidget.ActionWidgetRestart);
             // From Android O onwards a background app may not start a plain service, so the
             // foreground variant is used; the started service must then call StartForeground
             // promptly.
