@@ -1,3 +1,4 @@
+using LanmeRix.Enums;
 using LanmeRix.Models.NetworkResponses;
 
 using System.Collections.Generic;
@@ -14,77 +15,77 @@ namespace LanmeRix.Models.Lists
             {
                 new Clinic()
                 {
-                    IdUnidad = 1,
+                    IdUnidad = (int)ClinicItem.HospitalMexicali,
                     Nombre = "Hospital Mexicali",
                     Latitud = 32.633113800000000,
                     Longitud = -115.471542000000000,
                 },
                 new Clinic()
                 {
-                    IdUnidad = 2,
+                    IdUnidad = (int)ClinicItem.HospitalTijuana,
                     Nombre = "Hospital Tijuana",
                     Latitud = 32.530553600000000,
                     Longitud = -117.092246200000000,
                 },
                 new Clinic()
                 {
-                    IdUnidad = 3,
+                    IdUnidad = (int)ClinicItem.HospitalEnsenada,
                     Nombre = "Hospital Ensenada",
                     Latitud = 31.855705900000000,
                     Longitud = -116.616875700000000,
                 },
                 new Clinic()
                 {
-                    IdUnidad = 4,
+                    IdUnidad = (int)ClinicItem.ClinicaPeriferica,
                     Nombre = "Clínica Periférica",
                     Latitud = 32.637383,
                     Longitud = -115.436392
                 },
                 new Clinic()
                 {
-                    IdUnidad = 5,
+                    IdUnidad = (int)ClinicItem.ClinicaServiciosAmpliados,
                     Nombre = "Clínica Servicios Ampliados",
                     Latitud = 32.590408,
                     Longitud = -115.480695
                 },
                 new Clinic()
                 {
-                    IdUnidad = 6,
+                    IdUnidad = (int)ClinicItem.ClinicaPalmas,
                     Nombre = "Clínica Palmas",
                     Latitud = 32.507006,
                     Longitud = -116.985225
                 },
                 new Clinic()
                 {
-                    IdUnidad = 7,
+                    IdUnidad = (int)ClinicItem.ClinicaMarianoMatamoros,
                     Nombre = "Clínica Mariano Matamoros",
                     Latitud = 32.503636,
                     Longitud = -116.865660
                 },
                 new Clinic()
                 {
-                    IdUnidad = 8,
+                    IdUnidad = (int)ClinicItem.ClinicaSanFelipe,
                     Nombre = "Clínica San Felipe",
                     Latitud = 31.031729300000000,
                     Longitud = -114.833611200000000,
                 },
                 new Clinic()
                 {
-                    IdUnidad = 9,
+                    IdUnidad = (int)ClinicItem.ClinicaSanQuintin,
                     Nombre = "Clínica San Quintín",
                     Latitud = 30.525625400000000,
                     Longitud = -115.928653600000000,
                 },
                 new Clinic()
                 {
-                    IdUnidad = 10,
+                    IdUnidad = (int)ClinicItem.ClinicaTecate,
                     Nombre = "Clínica Tecate",
                     Latitud = 32.555779300000000,
                     Longitud = -116.659112400000000,
                 },
                 new Clinic()
                 {
-                    IdUnidad = 11,
+                    IdUnidad = (int)ClinicItem.ClinicaRosarito,
                     Nombre = "Clínica Rosarito",
                     Latitud = 32.359251000000000,
                     Longitud = -117.063604000000000,
