@@ -10,6 +10,7 @@ using Android.Runtime;
 using Android.Widget;
 using AndroidX.Core.App;
 using AndroidX.Core.Content;
+using LanmeRix.Constants;
 using LanmeRix.Droid.Services;
 using LanmeRix.Droid.StepCounter;
 using Plugin.CurrentActivity;
@@ -200,11 +201,11 @@ namespace LanmeRix.Droid
 
             // GetInt returns 0 when the key is absent, so intents without notification extras
             // never show the dialog.
-            int id = bundle.GetInt("Notification_Id");
-            string title = bundle.GetString("Notification_Title");
-            string body = bundle.GetString("Notification_Body");
+            int id = bundle.GetInt(NotificationConstants.EXTRA_ID);
+            string title = bundle.GetString(NotificationConstants.EXTRA_TITLE);
+            string body = bundle.GetString(NotificationConstants.EXTRA_BODY);
 
-            if (id == 1001)
+            if (id == NotificationConstants.ID_AFFILIATE_APPOINTMENT)
             {
                 ShowAlertDialog(title, body);
             }

@@ -8,6 +8,7 @@ using Android.Net;
 using Android.OS;
 using AndroidX.Core.App;
 using Firebase.Messaging;
+using LanmeRix.Constants;
 using LanmeRix.Database.Helpers;
 using LanmeRix.Services.Badge;
 using LanmeRix.Services.Message;
@@ -96,10 +97,10 @@ namespace LanmeRix.Droid.Services.Firebase
             // SingleTop with ClearTop reuses a running MainActivity, which then gets the extras
             // through OnNewIntent.
             intent.AddFlags(ActivityFlags.SingleTop | ActivityFlags.ClearTop);
-            intent.PutExtra("Notification_Id", id);
-            intent.PutExtra("Notification_Title", title);
-            intent.PutExtra("Notification_Body", body);
-            intent.PutExtra("Notification_Action", action);
+            intent.PutExtra(NotificationConstants.EXTRA_ID, id);
+            intent.PutExtra(NotificationConstants.EXTRA_TITLE, title);
+            intent.PutExtra(NotificationConstants.EXTRA_BODY, body);
+            intent.PutExtra(NotificationConstants.EXTRA_ACTION, action);
             // An empty action gives an empty data URI.
             intent.SetData(Uri.Parse(action));
             intent.SetAction("android.intent.action.VIEW");
@@ -145,14 +146,14 @@ namespace LanmeRix.Droid.Services.Firebase
             }
         }
 
-        // Ids 1001 and 1002 pick special icons; any other id uses the logo.
+        // The appointment and notification ids pick special icons; any other id uses the logo.
         private int GetNotificationSmallIcon(int notificationId)
         {
             switch (notificationId)
             {
-                case 1001:
+                case NotificationConstants.ID_AFFILIATE_APPOINTMENT:
                     return Resource.Drawable.pdf_round;
-                case 1002:
+                case NotificationConstants.ID_NOTIFICATION:
                     return Resource.Drawable.zoom_in_round;
                 default:
                     return Resource.Drawable.drasanix2019_logo_2x;
