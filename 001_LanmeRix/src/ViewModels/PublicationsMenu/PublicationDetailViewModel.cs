@@ -221,8 +221,8 @@ namespace LanmeRix.ViewModels.PublicationsMenu
         }
 
         private void CachedPublication(PublicationDB publication) {
-            // The entry to delete is the last of the first MAX_CACHED_PUBLICATIONS returned by GetItems, so which
-            // publication is evicted depends on the ordering of that table helper.
+            // The entry to delete is the last of the first MAX_CACHED_PUBLICATIONS returned by
+            // GetItems, so which publication is evicted depends on the ordering of that table helper.
             if(_publicationTable.CountItems() >= MAX_CACHED_PUBLICATIONS) {
                 var lastItem = _publicationTable.GetItems(MAX_CACHED_PUBLICATIONS).Last();
 
